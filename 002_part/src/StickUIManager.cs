@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class StickUIManager : MonoBehaviour
+{
+	public string _screenToLoad;
+}
