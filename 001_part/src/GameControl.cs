@@ -14,6 +14,7 @@ public class GameControl : MonoBehaviour
 	public bool counting = true;
 	public AIStick aistick;
 	public AI ai;
+	public int AIMode;
 	public bool playerBallCl;
 	public bool aiBallCl;
 	public GameObject[] allballs;

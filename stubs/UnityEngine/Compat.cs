@@ -1,0 +1,46 @@
+// Stand-in for the Unity engine (not the real engine): the UnityScript runtime helpers that converted scripts call,
+// and the social platform namespaces that scripts name.
+using System.Globalization;
+
+namespace UnityEngine.SocialPlatforms
+{
+	public enum UserScope { Global, FriendsOnly }
+}
+
+namespace UnityEngine.SocialPlatforms.GameCenter
+{
+	public enum GameCenterPlatformScope { Default }
+}
+
+namespace Boo.Lang.Runtime
+{
+	public static class RuntimeServices
+	{
+		// The + of a dynamically typed script: numbers add, anything else joins as text.
+		public static object op_Addition(object a, object b)
+		{
+			if ((a is int || a is float || a is double) && (b is int || b is float || b is double))
+				return (a is int && b is int) ? (object)((int)a + (int)b) : System.Convert.ToDouble(a) + System.Convert.ToDouble(b);
+			return System.Convert.ToString(a, CultureInfo.InvariantCulture) + System.Convert.ToString(b, CultureInfo.InvariantCulture);
+		}
+	}
+}
+
+namespace UnityScript.Lang
+{
+	public static class UnityBuiltins
+	{
+		// The leading integer of a text, 0 when there is none.
+		public static int parseInt(string s)
+		{
+			s = s.Trim();
+			int end = 0;
+			if (end < s.Length && (s[end] == '-' || s[end] == '+'))
+				end++;
+			while (end < s.Length && char.IsDigit(s[end]))
+				end++;
+			int value;
+			return int.TryParse(s.Substring(0, end), NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value : 0;
+		}
+	}
+}
