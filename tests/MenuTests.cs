@@ -1,0 +1,108 @@
+using UnityEngine;
+using Xunit;
+
+public class ScreenTests : Game
+{
+	[Fact]
+	public void ClicksCountOnlyOnceTheScreenIsSettledAndBackGoesBack()
+	{
+		Host.LoadLevel(0);
+		Host.Frame();
+		Host.PointerUp(Commands.Point("Settings"));
+		Host.Frame();
+		Assert.Equal("MainScreen", Screen);
+		Run("click Settings", "frames 2");
+		Assert.Equal("SettingsScreen", Screen);
+		Assert.Null(GameObject.Find("ScreenManager/MainScreen"));
+		Run("key escape", "frames 2");
+		Assert.Equal("MainScreen", Screen);
+		Assert.Null(GameObject.Find("ScreenManager/SettingsScreen"));
+	}
+}
+
+public class MenuTests : Game
+{
+	[Fact]
+	public void StartUpShowsTheMainMenuAndWritesDefaultsOnce()
+	{
+		Start(0);
+		Assert.Equal("MainScreen", Screen);
+		Assert.Equal("2", Pref("GuideLines"));
+		Assert.Equal("1", Pref("Room_Selected"));
+		Assert.Equal(1f, Field("userCamera", "AudioSource", "volume"));
+		PlayerPrefs.SetInt("GuideLines", 1);
+		PlayerPrefs.SetFloat("MusicVolume", 0f);
+		Start(0);
+		Assert.Equal("1", Pref("GuideLines"));
+		Assert.Equal(0f, Field("userCamera", "AudioSource", "volume"));
+	}
+
+	[Fact]
+	public void MainMenuOpensScreensAndSendsRequests()
+	{
+		Start(0);
+		Run("click SinglePlayer", "frames 2");
+		Assert.Equal("SinglePlayerScreen", Screen);
+		Assert.True(Printed("request: Send_Flurry Exhinition_Pressed"));
+		Run("key escape", "frames 2", "click Achievement", "click FaceBook", "key escape");
+		Assert.True(Printed("request: Show_Achievement"));
+		Assert.True(Printed("request: LikeOnFacebook"));
+		Assert.True(Printed("request: ApplicationQuit"));
+		Run("click SkillShots", "frames 2");
+		Assert.Equal("Stage", Screen);
+	}
+
+	[Fact]
+	public void RemoveAdsIsUnpaidUnlessTheStoreAnswersPaid()
+	{
+		Start(0);
+		Run("click RemoveAds");
+		Assert.True(Printed("request: InAppNonConsumable 1"));
+		Assert.Equal("(none)", Pref("RemoveAds"));
+		Assert.NotNull(GameObject.Find("RemoveAds"));
+		ExternalInterfaceHandler.Instance.AnswerPurchasesForTest(true);
+		Run("click RemoveAds");
+		Assert.Equal("1", Pref("RemoveAds"));
+		Assert.Null(GameObject.Find("RemoveAds"));
+	}
+
+	[Fact]
+	public void SettingsAreKeptAcrossARestart()
+	{
+		Start(0);
+		Run("click Settings", "frames 2", "click Music_Off", "click Sound_Off", "click Guide_Off", "click Tutorial_Off");
+		Assert.Equal(0f, Field("userCamera", "AudioSource", "volume"));
+		Host.Reset();
+		Start(0);
+		Run("click Settings", "frames 2");
+		Assert.Equal("0", Pref("MusicVolume"));
+		Assert.Equal("0", Pref("gameSound"));
+		Assert.Equal("1", Pref("GuideLines"));
+		Assert.Equal("1", Pref("TopToDownAn"));
+		Assert.Equal("off", Commands.Find("Music_Off").guiTexture.texture.name);
+		Run("click Music_On", "click Tutorial_On");
+		Assert.Equal("1", Pref("MusicVolume"));
+		Assert.Equal("0", Pref("HrtuteShow"));
+	}
+
+	[Fact]
+	public void SinglePlayerChoosesAvatarAndDifficultyThenLoadsTheTable()
+	{
+		Start(0);
+		Run("click SinglePlayer", "frames 2", "click Next", "click Next", "click Prev", "click Home", "frames 2");
+		Assert.Equal("1", Pref("myChar"));
+		Assert.Equal("0", Pref("aiChar"));
+		Run("click SinglePlayer", "frames 2");
+		Assert.Null(GameObject.Find("Avatar1"));
+		Assert.NotNull(GameObject.Find("Avatar2"));
+		Run("click HardMode");
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal("3", Pref("Difficult"));
+		Assert.Equal("2", Pref("LevelToLoad"));
+		Run("frames 1");
+		Assert.Contains(Host.Drawn, d => d.text != null && d.text.EndsWith("."));
+		Assert.Equal("avatar2", Commands.Find("Avatar").guiTexture.texture.name);
+		Run("frames 12");
+		Assert.True(Printed("level 2 loaded") || Printed("level 2 has no scene builder"));
+	}
+}
