@@ -106,3 +106,80 @@ public class MenuTests : Game
 		Assert.True(Printed("level 2 loaded") || Printed("level 2 has no scene builder"));
 	}
 }
+
+public class ShopTests : Game
+{
+	[Fact]
+	public void SuppliesPurchasesAnswerUnpaidAndUnlockNothing()
+	{
+		Start(0);
+		Run("click Supplies", "frames 2", "click RemoveAdsBG", "click UnLockSkillShotsBG");
+		Assert.True(Printed("request: InAppNonConsumable 1"));
+		Assert.True(Printed("request: InAppNonConsumable 3"));
+		Assert.Equal("(none)", Pref("RemoveAds"));
+		Assert.Equal("(none)", Pref("2_Level_1_Lock"));
+		Run("click RoomsValue", "frames 2");
+		Assert.Equal("Supplies", Screen);
+		Run("click RoomsBG", "frames 2");
+		Assert.Equal("RoomsScreen", Screen);
+	}
+
+	[Fact]
+	public void TheChosenRoomIsShownAndUsedByLaterLoads()
+	{
+		Start(0);
+		Run("click Supplies", "frames 2", "click RoomsBG", "frames 2", "click Enter_Room2");
+		Assert.Equal("2", Pref("Room_Selected"));
+		Assert.Equal("selected", Commands.Find("Enter_Room2").guiTexture.texture.name);
+		Assert.Equal("select", Commands.Find("Enter_Room1").guiTexture.texture.name);
+		Run("click Back", "frames 2", "click Back", "frames 2", "click SinglePlayer", "frames 2", "click EasyMode");
+		Assert.Equal("5", Pref("LevelToLoad"));
+		Assert.Equal("1", Pref("Difficult"));
+	}
+
+	[Fact]
+	public void StickSelectionSetsPowerAndLockedSticksAskToBuy()
+	{
+		Start(0);
+		Run("click Supplies", "frames 2", "click Sticks", "frames 2");
+		Assert.Equal("StickSelection", Screen);
+		Run("click 2x_PowerStick");
+		Assert.True(Printed("request: InAppNonConsumable 2"));
+		Assert.Equal("1", Pref("StickPower"));
+		PlayerPrefs.SetInt("3x_PowerUnlocked", 1);
+		Run("click 3x_PowerStick");
+		Assert.Equal("1.5", Pref("StickPower"));
+		Assert.Equal("stickSelected", Commands.Find("3x_PowerStick").guiTexture.texture.name);
+		Assert.Equal("stickNormal", Commands.Find("1x_PowerStick").guiTexture.texture.name);
+		Run("click Back", "frames 2");
+		Assert.Equal("Supplies", Screen);
+	}
+}
+
+public class StageTests : Game
+{
+	[Fact]
+	public void StagesPageAndOnlyUnlockedLevelsOpenTheirIntro()
+	{
+		PlayerPrefs.SetInt("Stage_1Level_1_stars", 2);
+		Start(0);
+		Run("click SkillShots", "frames 2");
+		Assert.Equal("star", Commands.Find("ScreenManager/Stage/Level_1/Star2").guiTexture.texture.name);
+		Assert.Equal("noStar", Commands.Find("ScreenManager/Stage/Level_1/Star3").guiTexture.texture.name);
+		Assert.Equal("lock", Commands.Find("ScreenManager/Stage/Level_2/Lock").guiTexture.texture.name);
+		Run("click Next");
+		Assert.Equal("2/2", Commands.Find("PageText").guiText.text);
+		Run("click Level_1");
+		Assert.Equal("Stage", Screen);
+		Run("click Prvs", "click Level_2");
+		Assert.Equal("Stage", Screen);
+		Run("click Level_1", "frames 2");
+		Assert.Equal("InitialScreen", Screen);
+		Assert.Equal("Stage 1", Commands.Find("StageText").guiText.text);
+		Assert.Equal("Clear In 5 Shots", Commands.Find("Star1Text").guiText.text);
+		Assert.Equal("Clear In 4 Shots", Commands.Find("Star2Text").guiText.text);
+		Run("click Let's Play");
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal("4", Pref("LevelToLoad"));
+	}
+}
