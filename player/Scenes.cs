@@ -9,6 +9,8 @@ public static partial class Scenes
 	{
 		Host.RegisterScene(0, Menu);
 		Host.RegisterScene(1, LoadingRoom);
+		Host.RegisterScene(2, SinglePlayerTable);
+		Host.RegisterScene(5, SinglePlayerTable);
 	}
 
 	public static Texture2D Blank(string name)

@@ -112,12 +112,13 @@ namespace UnityEngine
 			Vector3 m = origin - c;
 			float b = Vector3.Dot(m, dir), q = m.sqrMagnitude - r * r;
 			normal = Vector3.zero;
-			if (q > 0f && b > 0f)
+			// A cast that starts inside the collider does not see it, as in the engine.
+			if (q <= 0f || b > 0f)
 				return -1f;
 			float disc = b * b - q;
 			if (disc < 0f)
 				return -1f;
-			float t = Mathf.Max(0f, -b - Mathf.Sqrt(disc));
+			float t = -b - Mathf.Sqrt(disc);
 			normal = (origin + dir * t - c).normalized;
 			return t;
 		}
@@ -154,10 +155,8 @@ namespace UnityEngine
 				if (tMin > tMax)
 					return -1f;
 			}
-			if (tMax < 0f)
-				return -1f;
 			if (tMin < 0f)
-				return 0f;
+				return -1f;
 			Vector3 n = Vector3.zero;
 			n[axis] = d[axis] > 0 ? -1f : 1f;
 			normal = transform.TransformDirection(n).normalized;

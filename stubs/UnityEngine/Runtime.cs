@@ -48,7 +48,7 @@ namespace UnityEngine
 		public static Touch GetTouch(int index)
 		{
 			if (index >= touchCount)
-				throw new ArgumentException("Index out of bounds.");
+				return new Touch();
 			TouchPhase phase = sDown ? TouchPhase.Began : sUp ? TouchPhase.Ended : sMoved ? TouchPhase.Moved : TouchPhase.Stationary;
 			return new Touch { position = mousePosition, deltaPosition = sDelta, phase = phase };
 		}
