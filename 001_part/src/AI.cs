@@ -470,7 +470,7 @@ public class AI : MonoBehaviour {
 				}
 				// Last resort: aims straight at the first active ball with no lane check. On
 				// difficulty 2 and below, the stroke is capped at 20.
-				if(delayFlag==false && difficulty>=2){
+				if(delayFlag==false && difficulty>=1){
 					for(int i=0; i<=14; i++){
 						if(gamec.allballs[i].active==true){
 							AIEmpty.position=transform.position;
