@@ -99,11 +99,11 @@ public class MenuTests : Game
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Equal("3", Pref("Difficult"));
 		Assert.Equal("2", Pref("LevelToLoad"));
+		GUITexture avatar = Commands.Find("Avatar").guiTexture;
 		Run("frames 1");
 		Assert.Contains(Host.Drawn, d => d.text != null && d.text.EndsWith("."));
-		Assert.Equal("avatar2", Commands.Find("Avatar").guiTexture.texture.name);
-		Run("frames 12");
-		Assert.True(Printed("level 2 loaded") || Printed("level 2 has no scene builder"));
+		Assert.Equal("avatar2", avatar.texture.name);
+		Assert.Equal(2, Application.loadedLevel);
 	}
 }
 

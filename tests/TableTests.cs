@@ -1,0 +1,285 @@
+using UnityEngine;
+using Xunit;
+
+// The single-player table as level 1 opens it after the menu's choices.
+public abstract class TableGame : Game
+{
+	protected GameControl Control { get { return Commands.Find("1AGameControl").GetComponent<GameControl>(); } }
+	protected GameObject Ball(string name) { return Commands.Find(name); }
+
+	protected void StartTable(int difficulty, float stickPower = 1f)
+	{
+		PlayerPrefs.SetFloat("StickPower", stickPower);
+		PlayerPrefs.SetInt("GuideLines", 2);
+		PlayerPrefs.SetInt("Difficult", difficulty);
+		PlayerPrefs.SetInt("TopToDownAn", 1);
+		PlayerPrefs.SetInt("HrtuteShow", 1);
+		PlayerPrefs.SetInt("aiChar", 3);
+		Start(2);
+	}
+
+	// Confirms the cue ball where it is, once the panel takes taps, and waits for the camera.
+	protected void Confirm()
+	{
+		Run("frames 60", "click Confirm", "frames 60");
+	}
+
+	protected void Shoot()
+	{
+		Run("down midPlane", "drag +0 -20", "drag +0 -20", "up +0 +0");
+	}
+
+	protected void Settle()
+	{
+		Run("rest", "frames 110");
+	}
+
+	protected void LegalBreak(string potted)
+	{
+		Confirm();
+		Shoot();
+		Run("contact whiteball 1", "contact 1 Cushion3", "contact 2 Cushion1", "contact 4 Cushion2", "contact 5 Cushion4");
+		if (potted != null)
+			Run("contact " + potted + " Hole6");
+		Settle();
+	}
+}
+
+public class TableTests : TableGame
+{
+	[Fact]
+	public void TheCueBallIsPlacedInItsAreaAndConfirmHandsControlBack()
+	{
+		StartTable(2);
+		Run("down 512 300", "drag +10 +10", "drag +200 +200");
+		Vector3 p = Ball("whiteball").transform.position;
+		Assert.Equal(5.145918f, p.x, 3);
+		Assert.Equal(-16.70947f, p.z, 3);
+		Assert.True(Commands.Find("topCamera").camera.enabled);
+		Run("up +0 +0");
+		Assert.False(Commands.Find("User_stick").GetComponent<UserControl>().enabled);
+		Confirm();
+		Assert.True(Commands.Find("User_stick").GetComponent<UserControl>().enabled);
+		Assert.True(Commands.Find("userCamera").camera.enabled);
+		Assert.False(Commands.Find("topCamera").camera.enabled);
+	}
+
+	[Fact]
+	public void AimAndPullShootAlongTheAimScaledByStickPower()
+	{
+		StartTable(2, 1.5f);
+		Confirm();
+		Run("down 512 700", "drag +80 +0", "up +0 +0");
+		Assert.Equal(Commands.Find("Stick_pivotcenter").transform.eulerAngles.y, Commands.Find("hiddenpoint").transform.eulerAngles.y, 2);
+		Assert.NotEqual(0f, Commands.Find("hiddenpoint").transform.eulerAngles.y, 1);
+		Run("down 512 700", "drag -80 +0", "up +0 +0", "frames 1");
+		UserControl user = Commands.Find("User_stick").GetComponent<UserControl>();
+		Assert.Equal("1", user.targetObject.name);
+		LineRenderer guide = Commands.Find("SecondLineRenderer").GetComponent<LineRenderer>();
+		Assert.Equal(Commands.Find("ArrowColorManager").GetComponent<ArrowColorManager>()._arrowColor[0], guide.startColor);
+		Vector3 aim = Commands.Find("hiddenpoint").transform.forward;
+		Shoot();
+		Vector3 v = Ball("whiteball").rigidbody.velocity;
+		Assert.Equal(0f, Vector3.Angle(v, aim), 1);
+		// power 8 on the break, x pull, x StickPower, x 1500, over the ball's mass, for one step
+		Assert.Equal(8 * 0.04f * 1.5f * 1500 / 0.5f * Time.fixedDeltaTime, v.magnitude, 1);
+		Assert.True(Control.counting);
+	}
+
+	[Fact]
+	public void TheCornerSwitchesToTheTopCamera()
+	{
+		StartTable(2);
+		Confirm();
+		Run("click 10 10");
+		Assert.True(Commands.Find("topCamera").camera.enabled);
+		Assert.False(Commands.Find("userCamera").camera.enabled);
+		Run("click 10 10");
+		Assert.True(Commands.Find("userCamera").camera.enabled);
+	}
+}
+
+public class RuleTests : TableGame
+{
+	[Fact]
+	public void PottingOnALegalBreakAssignsGroupsAndKeepsTheTurn()
+	{
+		StartTable(2);
+		LegalBreak("3");
+		Assert.True(Control.groupAsigned);
+		Assert.Equal("ball", Ball("1").tag);
+		Assert.Equal("AIBall", Ball("9").tag);
+		Assert.True(Control.playerChance);
+		Assert.Equal(1, Control.playerpoints);
+		Assert.NotNull(GameObject.Find("UserChance(Clone)"));
+		Assert.NotNull(GameObject.Find("SolidBall(Clone)"));
+		Assert.Null(GameObject.Find("Foul(Clone)"));
+	}
+
+	[Fact]
+	public void AnAchievementIsShownOnlyOnce()
+	{
+		StartTable(2);
+		LegalBreak("3");
+		Assert.Equal(1, PlayerPrefs.GetInt("ach5"));
+		Assert.True(Printed("bonjour: achievement 5 100%"));
+		Start(2);
+		LegalBreak("3");
+		Assert.Null(GameObject.Find("Achievement5(Clone)"));
+		Assert.Single(Output.FindAll(l => l == "bonjour: achievement 5 100%"));
+	}
+
+	[Fact]
+	public void ABreakReachingFewerThanFourCushionsIsAFoul()
+	{
+		StartTable(2);
+		Confirm();
+		Shoot();
+		Run("contact whiteball 1", "contact 1 Cushion3");
+		Vector3 spot = Ball("whiteball").transform.position;
+		Settle();
+		Assert.NotNull(GameObject.Find("Foul(Clone)"));
+		Assert.True(Control.aiChance);
+		Assert.NotEqual(spot, Ball("whiteball").transform.position);
+	}
+
+	[Fact]
+	public void NoContactWrongFirstContactAndAPottedCueBallGiveTheComputerTheTurn()
+	{
+		foreach (string contact in new[] { null, "contact whiteball 9", "contact whiteball Hole1" })
+		{
+			Host.Reset();
+			PlayerPrefs.DeleteAll();
+			StartTable(2);
+			LegalBreak("3");
+			Run("frames 60");
+			Shoot();
+			if (contact != null)
+				Run(contact);
+			Settle();
+			Assert.True(Control.aiChance, contact ?? "no contact");
+			Assert.NotNull(GameObject.Find("Foul(Clone)"));
+		}
+	}
+
+	[Fact]
+	public void TheEightWinsWithSevenDownAndLosesBefore()
+	{
+		StartTable(2);
+		LegalBreak("3");
+		Run("frames 60");
+		Shoot();
+		Run("contact whiteball 8", "contact 8 Hole2");
+		Settle();
+		Assert.NotNull(GameObject.Find("YouLost(Clone)"));
+
+		Host.Reset();
+		PlayerPrefs.DeleteAll();
+		StartTable(2);
+		LegalBreak("3");
+		foreach (string ball in new[] { "1", "2", "4", "5", "6", "7" })
+		{
+			Run("frames 60");
+			Shoot();
+			Run("contact whiteball " + ball, "contact " + ball + " Hole2");
+			Settle();
+		}
+		Assert.Equal(7, Control.playerpoints);
+		Run("frames 60");
+		Shoot();
+		Run("contact whiteball 8", "contact 8 Hole2");
+		Settle();
+		Assert.True(Control.playerwin);
+		Assert.NotNull(GameObject.Find("YouWon(Clone)"));
+	}
+}
+
+public class ComputerTests : TableGame
+{
+	[Fact]
+	public void TheComputerShootsOnItsTurnAndTheTurnComesBack()
+	{
+		StartTable(1);
+		LegalBreak(null);
+		Assert.True(Control.aiChance);
+		Assert.NotNull(GameObject.Find("aiChance(Clone)"));
+		Run("frames 400");
+		Assert.Equal("1", Ball("whiteball").GetComponent<AI>().selectedObject);
+		Assert.NotEqual(0f, Ball("whiteball").rigidbody.velocity.magnitude);
+		Run("contact whiteball 1");
+		Settle();
+		Assert.True(Control.playerChance);
+		Assert.True(Commands.Find("User_stick").GetComponent<UserControl>().enabled);
+	}
+
+	[Fact]
+	public void AfterTheComputerPotsTheCueBallThePlayerPlacesIt()
+	{
+		StartTable(3);
+		LegalBreak(null);
+		Run("frames 400", "contact whiteball Hole1");
+		Settle();
+		Assert.NotNull(GameObject.Find("BallInHand(Clone)"));
+		Assert.True(Commands.Find("topCamera").camera.enabled);
+		Run("down 512 300", "drag +20 +20", "up +0 +0");
+		Assert.False(Commands.Find("User_stick").GetComponent<UserControl>().enabled);
+		Confirm();
+		Assert.True(Control.playerChance);
+		Assert.True(Commands.Find("User_stick").GetComponent<UserControl>().enabled);
+	}
+}
+
+public class PanelTests : TableGame
+{
+	[Fact]
+	public void PauseResumeSwitchCameraAndTheBackKey()
+	{
+		StartTable(2);
+		Confirm();
+		Run("frames 60", "click Pause", "frames 2");
+		Assert.NotNull(GameObject.Find("PausePanel(Clone)"));
+		Assert.True(Control.pause);
+		Assert.False(Commands.Find("User_stick").GetComponent<UserControl>().enabled);
+		Run("frames 60", "click Resume", "frames 60");
+		Assert.False(Control.pause);
+		Assert.Null(GameObject.Find("PausePanel(Clone)"));
+		Assert.True(Commands.Find("User_stick").GetComponent<UserControl>().enabled);
+		Run("click SwitchCamera");
+		Assert.True(Commands.Find("topCamera").camera.enabled);
+		Run("key escape", "frames 60");
+		Assert.True(Control.pause);
+		Run("key escape", "frames 60");
+		Assert.False(Control.pause);
+	}
+
+	[Fact]
+	public void RetryRestartsTheTableAndHomeGoesToTheMenu()
+	{
+		StartTable(2);
+		Confirm();
+		Run("frames 60", "click Pause", "frames 60", "click Retry", "frames 1");
+		Assert.True(Printed("bonjour: full-screen ad"));
+		Assert.Equal(2, Application.loadedLevel);
+		Assert.Equal(2, Output.FindAll(l => l == "level 2 loaded").Count);
+		Confirm();
+		Run("frames 60", "click Pause", "frames 60", "click Home", "frames 1");
+		Assert.Equal(0, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void MessagesAndThePocketedBallGoAway()
+	{
+		StartTable(2);
+		Confirm();
+		Shoot();
+		Run("contact whiteball 1", "contact 1 Cushion3", "contact 2 Cushion1", "contact 4 Cushion2", "contact 5 Cushion4", "contact 3 Hole6");
+		Assert.NotNull(GameObject.Find("ReplacedBall(Clone)"));
+		Settle();
+		Assert.NotNull(GameObject.Find("YouAreSolid(Clone)"));
+		Run("frames 400");
+		Assert.Null(GameObject.Find("ReplacedBall(Clone)"));
+		Assert.Null(GameObject.Find("YouAreSolid(Clone)"));
+		Assert.Null(GameObject.Find("UserChance(Clone)"));
+		Assert.Null(GameObject.Find("Achievement5(Clone)"));
+	}
+}
