@@ -11,6 +11,8 @@ public static partial class Scenes
 		Host.RegisterScene(1, LoadingRoom);
 		Host.RegisterScene(2, SinglePlayerTable);
 		Host.RegisterScene(5, SinglePlayerTable);
+		Host.RegisterScene(4, SkillShotTable);
+		Host.RegisterScene(6, SkillShotTable);
 	}
 
 	public static Texture2D Blank(string name)

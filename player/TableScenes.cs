@@ -17,7 +17,7 @@ public static partial class Scenes
 		public BoxCollider boundry;
 	}
 
-	public static Table BuildTable()
+	public static Table BuildTable(bool rack)
 	{
 		Table t = new Table();
 		t.userCamera = MakeCamera("userCamera", new Vector3(-3, 3.6f, -24), new Vector3(20, 0, 0));
@@ -60,19 +60,20 @@ public static partial class Scenes
 		t.whiteball.tag = "Wball";
 		GameObject others = Obj("otherballs", null);
 		GameObject shadows = Obj("shadows", null);
-		int[] rack = { 1, 9, 2, 10, 8, 3, 11, 4, 12, 5, 13, 6, 14, 7, 15 };
+		int[] order = { 1, 9, 2, 10, 8, 3, 11, 4, 12, 5, 13, 6, 14, 7, 15 };
 		int n = 0;
-		for (int row = 0; row < 5; row++)
+		for (int row = 0; row < (rack ? 5 : 0); row++)
 			for (int i = 0; i <= row; i++, n++)
 			{
-				int number = rack[n];
+				int number = order[n];
 				GameObject ball = Ball(number.ToString(), others.transform, new Vector3(-3 + (i - row / 2f) * 1.01f, BallY, 6 + row * 0.88f));
 				ball.tag = number == 8 ? "8Ball" : "ball";
 				t.allballs[number - 1] = ball;
 			}
 		t.allballs[15] = t.whiteball;
 		foreach (GameObject ball in t.allballs)
-			Obj("shadow" + ball.name, shadows.transform);
+			if (ball != null)
+				Obj("shadow" + ball.name, shadows.transform);
 
 		t.stickPivot = Obj("Stick_pivotcenter", null);
 		t.userStick = Obj("User_stick", t.stickPivot.transform);
@@ -186,7 +187,7 @@ public static partial class Scenes
 
 	static void SinglePlayerTable()
 	{
-		Table t = BuildTable();
+		Table t = BuildTable(true);
 		GameObject control = Obj("1AGameControl", null);
 		GameControl game = Add<GameControl>(control);
 		SinglePlayerUIHandler ui = Add<SinglePlayerUIHandler>(control);

@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Skill-shot ball state. The ArcadeGameHandler's one sits on the cue ball; every ball of the
-/// table carries one, so that a pocket reaches the game: the cue ball is reported as sunk, any
-/// other ball counts towards the level and leaves the table.
+/// Skill-shot ball state: contacts with balls are counted. The ArcadeGameHandler's one sits on
+/// the cue ball; every ball of the table carries one, so that a pocket reaches the game: the cue
+/// ball is reported as sunk, any other ball counts towards the level and leaves the table.
 /// </summary>
 public class CueBallManager : MonoBehaviour
 {
@@ -11,6 +11,8 @@ public class CueBallManager : MonoBehaviour
 
 	void OnCollisionEnter(Collision other)
 	{
+		if (other.collider.tag == "ball")
+			m_collsionCount++;
 		if (other.collider.tag != "Hole")
 			return;
 		if (ArcadeGameHandler.instance._cueManager == this)
