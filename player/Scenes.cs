@@ -91,6 +91,8 @@ public static partial class Scenes
 		GameObject g = new GameObject(name);
 		g.transform.position = position;
 		g.transform.eulerAngles = euler;
-		return Add<Camera>(g);
+		Camera camera = Add<Camera>(g);
+		Add<AdjustCameraViewPort>(g);
+		return camera;
 	}
 }

@@ -17,6 +17,7 @@ public abstract class Game : IDisposable
 		Environment.SetEnvironmentVariable("POOL_PREFS", mPrefs);
 		Host.Reset();
 		Host.Output = Output.Add;
+		UnityEngine.Screen.SetResolution(1024, 768, false);
 		UnityEngine.Random.seed = 7;
 		ExternalInterfaceHandler.Instance.AnswerPurchasesForTest(false);
 		Scenes.RegisterAll();

@@ -1,0 +1,115 @@
+using UnityEngine;
+using Xunit;
+
+// Components that no menu or table job reaches, each where it is attached.
+public class ComponentTests : Game
+{
+	static T Attach<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }
+
+	[Fact]
+	public void TheViewportKeepsItsRatioAgainOnAResize()
+	{
+		Start(0);
+		Camera camera = Commands.Find("userCamera").camera;
+		UnityEngine.Screen.SetResolution(1920, 1080, false);
+		Run("frames 2");
+		Assert.Equal(0.125f, camera.rect.x, 3);
+		Assert.Equal(0.75f, camera.rect.width, 3);
+		UnityEngine.Screen.SetResolution(800, 800, false);
+		Run("frames 1");
+		Assert.Equal(0.125f, camera.rect.y, 3);
+		Assert.Equal(0.75f, camera.rect.height, 3);
+	}
+
+	[Fact]
+	public void TheSliderTabFollowsADragAndStoresItsValue()
+	{
+		SliderManager slider = Attach<SliderManager>("Slider");
+		slider._sliderBG = Scenes.Image(null, "SliderBG", 0.5f, 0.5f, 0.6f, 0.05f);
+		slider._sliderTab = Scenes.Image(null, "SliderTab", 0.5f, 0.5f, 0.02f, 0.05f);
+		slider._filledBar = Scenes.Image(null, "Filled", 0.5f, 0.5f, 0f, 0.05f);
+		slider._tabMinimumPosition = 0.2f;
+		slider._tabMaximumPosition = 0.8f;
+		slider._key = "Sensitivity";
+		Run("frames 1");
+		Assert.Equal(0.78f, slider._sliderTab.transform.position.x, 3);
+		Run("down 512 384", "drag 1000 384");
+		Assert.Equal(0.8f, slider._sliderTab.transform.position.x, 3);
+		Run("drag 512 384", "up +0 +0");
+		Assert.Equal(0.5f, PlayerPrefs.GetFloat("Sensitivity"), 3);
+	}
+
+	[Fact]
+	public void TheGuiSliderTakesItsValueFromThePointer()
+	{
+		SliderTest slider = Attach<SliderTest>("SliderTest");
+		Run("down 75 728", "frames 1");
+		Assert.Equal(5f, slider.hSliderValue, 3);
+	}
+
+	[Fact]
+	public void TheCameraTurnsWithTheTouch()
+	{
+		CameraRotate rotate = Attach<CameraRotate>("Stadium");
+		Run("frames 1", "down 500 300", "drag +30 +0");
+		Assert.Equal(30f, rotate.transform.eulerAngles.y, 2);
+	}
+
+	[Fact]
+	public void TheCarsCircleWhileTheTopCameraIsOff()
+	{
+		Testscript cars = Attach<Testscript>("Track");
+		cars.car1 = new GameObject("Car1");
+		cars.car2 = new GameObject("Car2");
+		cars.car1.transform.position = new Vector3(10, 0, 0);
+		cars.topCamera = Attach<Camera>("Top");
+		cars.stadiumCamera = Attach<Camera>("StadiumCamera");
+		cars.topCamera.enabled = false;
+		cars.stadiumCamera.enabled = false;
+		Run("frames 10");
+		Assert.Equal(10f, cars.car1.transform.position.magnitude, 3);
+		Assert.NotEqual(0f, cars.car1.transform.position.z);
+		Assert.True(cars.stadiumCamera.enabled);
+		cars.topCamera.enabled = true;
+		Run("frames 1");
+		Assert.False(cars.stadiumCamera.enabled);
+	}
+
+	[Fact]
+	public void TheSwitchButtonFlipsTheBackground()
+	{
+		shadowfollow background = Attach<shadowfollow>("Background");
+		background.bgTexture = new Texture[] { Scenes.Blank("day"), Scenes.Blank("night") };
+		Run("frames 1");
+		Assert.Contains(Host.Drawn, d => d.texture == background.bgTexture[0]);
+		Run("click 50 718");
+		Assert.Equal(1, background.index);
+		Assert.Contains(Host.Drawn, d => d.texture == background.bgTexture[1]);
+	}
+
+	[Fact]
+	public void ShotTestDrivesTheCueBallForward()
+	{
+		ShotTest shot = Attach<ShotTest>("ShotTest");
+		shot.allballs = new GameObject[16];
+		shot.allballs[15] = new GameObject("whiteball");
+		Run("frames 10");
+		Assert.Equal(50 * 0.02f * 10, shot.allballs[15].transform.position.z, 3);
+	}
+
+	[Fact]
+	public void TheCuePositionIsStoredIntoTheChosenLevel()
+	{
+		Edit_CuePosition edit = Attach<Edit_CuePosition>("EditCue");
+		edit._levelManager = Attach<LevelManager>("Levels");
+		edit._levelManager.enabled = false;
+		edit._levelManager._level = new LevelInfo[] { new LevelInfo(), new LevelInfo() };
+		edit._cueBall = new GameObject("Cue").transform;
+		edit._cueBall.position = new Vector3(1, 2, 3);
+		edit._saveAtIndex = 1;
+		edit._saveCuePosition = true;
+		Run("frames 1");
+		Assert.Equal(new Vector3(1, 2, 3), edit._levelManager._level[1]._cuePosition);
+		Assert.False(edit._saveCuePosition);
+	}
+}
