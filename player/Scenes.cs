@@ -13,6 +13,8 @@ public static partial class Scenes
 		Host.RegisterScene(5, SinglePlayerTable);
 		Host.RegisterScene(4, SkillShotTable);
 		Host.RegisterScene(6, SkillShotTable);
+		Host.RegisterScene(3, TwoDeviceTable);
+		Host.RegisterScene(7, TwoDeviceTable);
 	}
 
 	public static Texture2D Blank(string name)

@@ -171,7 +171,12 @@ public static class Bonjour
 		Send("velocities", all.ToArray());
 	}
 	public static float ReceiveAllBallVelocity(int ball, int axis, int network) { return axis == 0 ? sVelocityX[ball] : sVelocityZ[ball]; }
-	public static void SendGameState(int state, int network) { Send("state", state); }
+	// The game state (1 paused, 0 playing) is shared: it changes on both sides.
+	public static void SendGameState(int state, int network)
+	{
+		sGameState = state;
+		Send("state", state);
+	}
 	public static int ReceiveGameState(int network) { return sGameState; }
 	public static void SendWinner(int winner, int network) { Send("winner", winner); }
 	public static void SendRematchRequest(int network) { Send("rematch"); }
