@@ -90,42 +90,11 @@ public static partial class Scenes
 		game._tipsBannerManager = tips;
 		game.bgVolume = Add<AudioSource>(manager);
 
-		play.stick = t.stickPivot;
-		play.maincamera = t.userCamera.gameObject;
-		play.topCamera = t.topCamera.gameObject;
-		play.whiteball = t.whiteball;
-		play.allballs = new GameObject[] { t.whiteball };
-		play.userControl = user;
-		play.table = GameObject.Find("Snooker_table").transform;
-		play.distance = 20;
-		play.camFwdspeed = 1;
-		play.ball_Material = new PhysicMaterial();
+		WirePlay(play, t, user, new GameObject[] { t.whiteball });
 
-		user.enabled = false;
-		user.control = play;
+		WireStick(user, t, play, typeof(ArrowColorManagerCS));
 		user._arcadeHandler = game;
 		user._cueBallManager = cue;
-		user.ignoreLayer = ~(1 << 2);
-		user.boundryCollider = t.boundry;
-		user.whiteTexture = Blank("spinBall");
-		user.redTexture = Blank("spinDot");
-		user.testBall = Line("testBall").gameObject;
-		user.line = Line("line").transform;
-		user.line2 = Line("line2").transform;
-		user.mainLine = Line("mainLine").transform;
-		user.mainLineRenderer = Add<LineRenderer>(Obj("MainLineRenderer", null));
-		user.secondLineRenderer = Add<LineRenderer>(Obj("SecondLineRenderer", null));
-		user.mainStickParent = t.stickPivot.transform;
-		user.midPlane = t.planes[0];
-		user.leftPlane = t.planes[1];
-		user.rightPlane = t.planes[2];
-		user.style = new GUIStyle();
-		ArrowColorManagerCS colours = Add<ArrowColorManagerCS>(Obj("ArrowColorManager", null));
-		colours._arrowColor = new Color[15];
-		for (int i = 0; i < 15; i++)
-			colours._arrowColor[i] = new Color((i + 1) / 15f, 1 - (i + 1) / 15f, 0.5f);
-		user._arrowColorManager = colours;
 		user.TopToDownAn = Hand("TopToDown", 150, 350, null);
-		user.horizontalHand = Hand("RightToLeftHand", 300, 300, null);
 	}
 }

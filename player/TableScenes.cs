@@ -185,6 +185,40 @@ public static partial class Scenes
 		};
 	}
 
+	// Sets public fields by name: the single-player, two-device and skill-shot scripts of the
+	// stick and of the camera play name them alike.
+	static void SetFields(object target, params object[] namesAndValues)
+	{
+		for (int i = 0; i < namesAndValues.Length; i += 2)
+			target.GetType().GetField((string)namesAndValues[i]).SetValue(target, namesAndValues[i + 1]);
+	}
+
+	// The camera play after each shot (gameplay or GamePlayArcade).
+	static void WirePlay(Component play, Table t, Component user, GameObject[] balls)
+	{
+		SetFields(play, "stick", t.stickPivot, "maincamera", t.userCamera.gameObject, "topCamera", t.topCamera.gameObject,
+			"whiteball", t.whiteball, "allballs", balls, "userControl", user, "table", GameObject.Find("Snooker_table").transform,
+			"distance", 20f, "camFwdspeed", 1f, "ball_Material", new PhysicMaterial());
+	}
+
+	// The stick (UserControl or UserControl2): off until the cue ball is placed, with its guide
+	// lines, spin control, drag planes, arrow colours and tutorial hands.
+	static void WireStick(Behaviour user, Table t, Component play, System.Type colourManager)
+	{
+		user.enabled = false;
+		Component colours = Obj("ArrowColorManager", null).AddComponent(colourManager);
+		Color[] arrowColors = new Color[15];
+		for (int i = 0; i < 15; i++)
+			arrowColors[i] = new Color((i + 1) / 15f, 1 - (i + 1) / 15f, 0.5f);
+		SetFields(colours, "_arrowColor", arrowColors);
+		SetFields(user, "control", play, "ignoreLayer", (LayerMask)~(1 << 2), "boundryCollider", t.boundry,
+			"whiteTexture", Blank("spinBall"), "redTexture", Blank("spinDot"), "testBall", Line("testBall").gameObject,
+			"line", Line("line").transform, "line2", Line("line2").transform, "mainLine", Line("mainLine").transform,
+			"mainLineRenderer", Add<LineRenderer>(Obj("MainLineRenderer", null)), "secondLineRenderer", Add<LineRenderer>(Obj("SecondLineRenderer", null)),
+			"mainStickParent", t.stickPivot.transform, "midPlane", t.planes[0], "leftPlane", t.planes[1], "rightPlane", t.planes[2],
+			"style", new GUIStyle(), "_arrowColorManager", colours, "horizontalHand", Hand("RightToLeftHand", 300, 300, null));
+	}
+
 	static void SinglePlayerTable()
 	{
 		Table t = BuildTable(true);
@@ -279,17 +313,8 @@ public static partial class Scenes
 		ui.mainCam = t.userCamera;
 		ui.style = new GUIStyle();
 
-		play.stick = t.stickPivot;
-		play.maincamera = t.userCamera.gameObject;
-		play.topCamera = t.topCamera.gameObject;
-		play.whiteball = t.whiteball;
-		play.allballs = t.allballs;
-		play.userControl = user;
+		WirePlay(play, t, user, t.allballs);
 		play.fixedheight = game.Ball_FixPos;
-		play.table = GameObject.Find("Snooker_table").transform;
-		play.distance = 20;
-		play.camFwdspeed = 1;
-		play.ball_Material = new PhysicMaterial();
 
 		check.ai = ai;
 		check.allballs = t.allballs;
@@ -311,38 +336,16 @@ public static partial class Scenes
 		aiStick.wball = t.whiteball;
 		aiStick.AiScript = ai;
 		aiStick.gamecontrol = game;
-		// Off until the game hands them the turn: the stick after the cue ball is placed, the computer on its turn.
-		user.enabled = false;
+		// Off until the game hands them the turn: the cue ball's after it is placed, the computer on its turn.
 		game.Ball_FixPos.enabled = false;
 		ai.enabled = false;
 		aiStick.enabled = false;
 
-		user.control = play;
+		WireStick(user, t, play, typeof(ArrowColorManager));
 		user.gamecontrol = game;
-		user.ignoreLayer = ~(1 << 2);
-		user.boundryCollider = t.boundry;
-		user.whiteTexture = Blank("spinBall");
-		user.redTexture = Blank("spinDot");
-		user.testBall = Line("testBall").gameObject;
-		user.line = Line("line").transform;
-		user.line2 = Line("line2").transform;
-		user.mainLine = Line("mainLine").transform;
-		user.mainLineRenderer = Add<LineRenderer>(Obj("MainLineRenderer", null));
-		user.secondLineRenderer = Add<LineRenderer>(Obj("SecondLineRenderer", null));
-		user.mainStickParent = t.stickPivot.transform;
-		user.midPlane = t.planes[0];
-		user.leftPlane = t.planes[1];
-		user.rightPlane = t.planes[2];
-		user.style = new GUIStyle();
-		ArrowColorManager colours = Add<ArrowColorManager>(Obj("ArrowColorManager", null));
-		colours._arrowColor = new Color[15];
-		for (int i = 0; i < 15; i++)
-			colours._arrowColor[i] = new Color((i + 1) / 15f, 1 - (i + 1) / 15f, 0.5f);
-		user._arrowColorManager = colours;
 		GameObject spin = Hand("SpinMessage", 300, 200, null);
 		GameObject release = Hand("ReleaseFinger", 300, 200, spin);
 		GameObject dragStick = Hand("DragStickMessage", 300, 200, release);
 		user.TopToDownAn = Hand("TopToDown", 150, 350, dragStick);
-		user.horizontalHand = Hand("RightToLeftHand", 300, 300, null);
 	}
 }

@@ -81,42 +81,11 @@ public static partial class Scenes
 		// The cue ball is in hand at the break until Confirm.
 		ui.putBall = true;
 
-		play.stick = t.stickPivot;
-		play.maincamera = t.userCamera.gameObject;
-		play.topCamera = t.topCamera.gameObject;
-		play.whiteball = t.whiteball;
-		play.allballs = t.allballs;
-		play.userControl = user;
+		WirePlay(play, t, user, t.allballs);
 		play.senderreceiver = link;
-		play.table = GameObject.Find("Snooker_table").transform;
-		play.distance = 20;
-		play.camFwdspeed = 1;
-		play.ball_Material = new PhysicMaterial();
 
-		user.enabled = false;
-		user.control = play;
+		WireStick(user, t, play, typeof(ArrowColorManager));
 		user.senderreceiver = link;
-		user.ignoreLayer = ~(1 << 2);
-		user.boundryCollider = t.boundry;
-		user.whiteTexture = Blank("spinBall");
-		user.redTexture = Blank("spinDot");
-		user.testBall = Line("testBall").gameObject;
-		user.line = Line("line").transform;
-		user.line2 = Line("line2").transform;
-		user.mainLine = Line("mainLine").transform;
-		user.mainLineRenderer = Add<LineRenderer>(Obj("MainLineRenderer", null));
-		user.secondLineRenderer = Add<LineRenderer>(Obj("SecondLineRenderer", null));
-		user.mainStickParent = t.stickPivot.transform;
-		user.midPlane = t.planes[0];
-		user.leftPlane = t.planes[1];
-		user.rightPlane = t.planes[2];
-		user.style = new GUIStyle();
-		ArrowColorManager colours = Add<ArrowColorManager>(Obj("ArrowColorManager", null));
-		colours._arrowColor = new Color[15];
-		for (int i = 0; i < 15; i++)
-			colours._arrowColor[i] = new Color((i + 1) / 15f, 1 - (i + 1) / 15f, 0.5f);
-		user._arrowColorManager = colours;
 		user.TopToDownAn = Hand("TopToDown", 150, 350, null);
-		user.horizontalHand = Hand("RightToLeftHand", 300, 300, null);
 	}
 }
