@@ -24,6 +24,13 @@ public abstract class TwoDeviceGame : IDisposable
 	// Both open MultiPlayerScreen and choose Game Center; the table loads on both.
 	protected void Pair()
 	{
+		Connect();
+		foreach (Copy c in new[] { First, Second })
+			c.Run("frames 260");
+	}
+
+	protected void Connect()
+	{
 		foreach (Copy c in new[] { First, Second })
 			c.Run("frames 3", "click MultiPlayer", "frames 2", "click GameCenter", "frames 2");
 		for (int i = 0; i < 3; i++)
@@ -32,8 +39,6 @@ public abstract class TwoDeviceGame : IDisposable
 		bool firstIsOne = First.Ask("pref Player") == "1";
 		Player1 = firstIsOne ? First : Second;
 		Player2 = firstIsOne ? Second : First;
-		foreach (Copy c in new[] { First, Second })
-			c.Run("frames 260");
 	}
 
 	// Player 1 places the cue ball for the break and confirms it, with Player 2 watching.
@@ -75,7 +80,11 @@ public class TwoDeviceTests : TwoDeviceGame
 	[Fact]
 	public void PairingDecidesThePlayersAndLoadsTheTableOnBoth()
 	{
-		Pair();
+		Connect();
+		Assert.Contains("object Waiting(Clone)", First.Run("objects"));
+		Assert.Equal("screen MultiPlayerScreen", First.Run("screen")[0]);
+		foreach (Copy c in new[] { First, Second })
+			c.Run("frames 260");
 		Assert.Equal(3, First.Level);
 		Assert.Equal(3, Second.Level);
 		Assert.Equal("2", Player2.Ask("pref Player"));
