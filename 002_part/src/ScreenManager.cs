@@ -11,12 +11,12 @@ public class ScreenManager : MonoBehaviour
 
 	public void LoadScreen(string screenName)
 	{
-		if (mcurGUIItemsManager != null)
-			mcurGUIItemsManager.CloseCurrentScreen();
 		foreach (GameObject screen in _screens)
 		{
 			if (screen.name == screenName)
 			{
+				if (mcurGUIItemsManager != null)
+					mcurGUIItemsManager.CloseCurrentScreen();
 				GameObject opened = (GameObject)Instantiate(screen, screen.transform.position, screen.transform.rotation);
 				opened.name = screenName;
 				opened.transform.parent = transform;
