@@ -12,7 +12,6 @@ namespace UnityEngine
 		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
 		FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
 	}
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 
 	public class Texture : Object
@@ -26,11 +25,10 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Texture mainTexture;
-		public Color color = Color.white;
 	}
 	public class PhysicMaterial : Object
 	{
-		public float bounciness, dynamicFriction, staticFriction;
+		public float bounciness;
 	}
 	public class AudioClip : Object { }
 
@@ -55,43 +53,29 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, isPlaying;
-		public AudioClip clip;
+		public bool isPlaying;
 		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip c) { }
-		public void PlayOneShot(AudioClip c, float volumeScale) { }
 		public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume) { }
 	}
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public float mass = 1f, drag, angularDrag = 0.05f, maxAngularVelocity = 7f;
+		public float mass = 1f;
 		public bool isKinematic, useGravity = true;
 		public RigidbodyConstraints constraints;
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		public void AddForce(Vector3 force, ForceMode mode)
+		// A force over one fixed step, as the engine applies it; none on a kinematic body.
+		public void AddForce(Vector3 force)
 		{
-			if (isKinematic)
-				return;
-			if (mode == ForceMode.Force || mode == ForceMode.Impulse)
-				force /= mass;
-			if (mode == ForceMode.Force || mode == ForceMode.Acceleration)
-				force *= Time.fixedDeltaTime;
-			velocity += force;
+			if (!isKinematic)
+				velocity += force / mass * Time.fixedDeltaTime;
 		}
-		public void AddTorque(Vector3 torque) { if (!isKinematic) angularVelocity += torque * Time.fixedDeltaTime / mass; }
-		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-		public bool IsSleeping() { return velocity == Vector3.zero && angularVelocity == Vector3.zero; }
-		public void WakeUp() { }
 	}
 
 	public class Collider : Component
 	{
 		public bool enabled = true, isTrigger;
 		public PhysicMaterial material, sharedMaterial;
-		public Rigidbody attachedRigidbody { get { return gameObject.rigidbody; } }
 
 		// Distance along a ray (origin, unit direction) to this collider grown by radius, with the normal; -1 for a miss.
 		internal virtual float Cast(Vector3 origin, Vector3 dir, float radius, out Vector3 normal) { normal = Vector3.zero; return -1f; }
@@ -173,18 +157,12 @@ namespace UnityEngine
 	}
 	public class MeshCollider : Collider { }
 
-	public struct ContactPoint
-	{
-		public Vector3 point, normal;
-	}
 	public class Collision
 	{
 		public Collider collider;
 		public Vector3 relativeVelocity;
-		public ContactPoint[] contacts = new ContactPoint[0];
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public struct RaycastHit
@@ -193,7 +171,6 @@ namespace UnityEngine
 		public float distance;
 		public Collider collider;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 	}
 
 	public static class Physics
@@ -331,7 +308,6 @@ namespace UnityEngine
 	{
 		public string text = "";
 		public int fontSize;
-		public Material material = new Material();
 		public override Rect GetScreenRect()
 		{
 			float size = fontSize > 0 ? fontSize : 16f;

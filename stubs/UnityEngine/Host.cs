@@ -42,7 +42,7 @@ namespace UnityEngine
 			Input.sKeysDown.Clear();
 		}
 
-		// Builds scene index now: every object not kept on load is dropped first.
+		// Builds scene index now: every object of the scene before is dropped first.
 		public static void LoadLevel(int index)
 		{
 			Action builder;
@@ -53,8 +53,7 @@ namespace UnityEngine
 				return;
 			}
 			foreach (GameObject g in sObjects.ToArray())
-				if (!g.transform.root.gameObject.mKeepOnLoad)
-					DestroyNow(g);
+				DestroyNow(g);
 			Application.loadedLevel = index;
 			Output("level " + index + " loaded");
 			sBuilding = true;
@@ -249,7 +248,7 @@ namespace UnityEngine
 			{
 				Rigidbody r = g.rigidbody;
 				if (r != null)
-					r.Sleep();
+					r.velocity = r.angularVelocity = Vector3.zero;
 			}
 		}
 

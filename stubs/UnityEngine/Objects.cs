@@ -11,8 +11,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
 
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
 	public class Object
 	{
 		internal string mName = "";
@@ -34,12 +32,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object o) { Destroy(o, 0f); }
 		public static void Destroy(Object o, float t) { if (!IsNull(o)) Host.ScheduleDestroy(o, Time.time + t); }
-		public static void DestroyImmediate(Object o) { if (!IsNull(o)) Host.DestroyNow(o); }
-		public static void DontDestroyOnLoad(Object o)
-		{
-			GameObject g = o as GameObject ?? (o is Component ? ((Component)o).gameObject : null);
-			if (g != null) g.transform.root.gameObject.mKeepOnLoad = true;
-		}
 
 		public static Object Instantiate(Object original) { return Cloner.Clone(original, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
@@ -56,7 +48,6 @@ namespace UnityEngine
 		public override string name { get { return mGameObject.name; } set { mGameObject.name = value; } }
 		public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
 		public bool active { get { return mGameObject.active; } set { mGameObject.active = value; } }
-		public bool CompareTag(string t) { return mGameObject.tag == t; }
 		public T GetComponent<T>() where T : class { return mGameObject.GetComponent<T>(); }
 		public Component GetComponent(Type t) { return mGameObject.GetComponent(t); }
 		public Component GetComponent(string t) { return mGameObject.GetComponent(t); }
@@ -107,7 +98,7 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> mComponents = new List<Component>();
-		internal bool mActiveSelf = true, mIsAsset, mKeepOnLoad;
+		internal bool mActiveSelf = true, mIsAsset;
 		string mTag = "Untagged";
 		public int layer;
 
@@ -127,7 +118,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return (Transform)mComponents[0]; } }
 		public string tag { get { return mTag; } set { mTag = value; } }
-		public bool CompareTag(string t) { return mTag == t; }
 		public bool activeSelf { get { return mActiveSelf; } }
 		public bool activeInHierarchy
 		{
@@ -146,15 +136,6 @@ namespace UnityEngine
 			if (value && !mIsAsset)
 				Host.AwakeTree(this);
 		}
-		public void SetActiveRecursively(bool value)
-		{
-			mActiveSelf = value;
-			foreach (Transform c in transform.mChildren)
-				c.gameObject.SetActiveRecursively(value);
-			if (value && !mIsAsset)
-				Host.AwakeTree(this);
-		}
-
 		public T GetComponent<T>() where T : class
 		{
 			foreach (Component c in mComponents)
@@ -251,11 +232,6 @@ namespace UnityEngine
 					found.Add(g);
 			return found.ToArray();
 		}
-		public static GameObject FindWithTag(string tag)
-		{
-			GameObject[] found = FindGameObjectsWithTag(tag);
-			return found.Length > 0 ? found[0] : null;
-		}
 	}
 
 	public enum Space { World, Self }
@@ -283,7 +259,6 @@ namespace UnityEngine
 			}
 		}
 		public Transform root { get { return mParent == null ? this : mParent.root; } }
-		public int childCount { get { return mChildren.Count; } }
 		public Transform GetChild(int i) { return mChildren[i]; }
 		public IEnumerator GetEnumerator() { return mChildren.ToArray().GetEnumerator(); }
 
@@ -315,7 +290,6 @@ namespace UnityEngine
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 		public Vector3 TransformDirection(float x, float y, float z) { return rotation * new Vector3(x, y, z); }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
 		public void LookAt(Vector3 point) { LookAt(point, Vector3.up); }

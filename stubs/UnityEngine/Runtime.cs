@@ -17,11 +17,10 @@ namespace UnityEngine
 		public static float deltaTime { get { return fixedDeltaTime * timeScale; } }
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319 }
+	public enum KeyCode { None = 0, Escape = 27 }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position, deltaPosition;
 		public TouchPhase phase;
 	}
@@ -66,7 +65,7 @@ namespace UnityEngine
 		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { OSXEditor = 0, IPhonePlayer = 8 }
 
 	public static class Application
 	{
@@ -128,35 +127,20 @@ namespace UnityEngine
 		public static string GetString(string key, string fallback) { return Get(key, fallback); }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteAll() { Values.Clear(); File.Delete(sPath); }
-		public static void Save() { }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Host.Output("log: " + message); }
-		public static void LogWarning(object message) { Host.Output("warning: " + message); }
-		public static void LogError(object message) { Host.Output("error: " + message); }
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
-	[Serializable]
-	public class GUIStyleState
-	{
-		public Texture2D background;
-		public Color textColor = Color.black;
-	}
 	[Serializable]
 	public class GUIStyle
 	{
 		public int fontSize;
-		public TextAnchor alignment;
-		public FontStyle fontStyle;
-		public bool wordWrap;
-		public GUIStyleState normal = new GUIStyleState();
 	}
 
 	// One thing drawn by OnGUI in the current frame, in GUI coordinates (y down).
