@@ -9,7 +9,7 @@ static class Program
 	{
 		Scenes.RegisterAll();
 		Host.LoadLevel(args.Length > 0 ? int.Parse(args[0]) : 0);
-		Host.Frame();
+		Commands.Run("frames 2");
 		string line;
 		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
 		{
