@@ -11,7 +11,7 @@ public static partial class Scenes
 	public class Table
 	{
 		public GameObject[] allballs = new GameObject[16];
-		public GameObject whiteball, stickPivot, userStick, stickMesh, hiddenPoint;
+		public GameObject whiteball, stickPivot, userStick, stickMesh;
 		public Camera userCamera, topCamera;
 		public Transform[] holes = new Transform[6], planes;
 		public BoxCollider boundry;
@@ -81,7 +81,7 @@ public static partial class Scenes
 		Add<Renderer>(t.stickMesh).material = new Material();
 		Obj("StartPoint", t.userStick.transform);
 		Obj("EndPoint", t.userStick.transform);
-		t.hiddenPoint = Obj("hiddenpoint", null);
+		Obj("hiddenpoint", null);
 		// The drag planes that follow the stick, just above the balls: pulling on the middle one
 		// draws the stick back, the side planes are left alone; elsewhere a drag aims.
 		t.planes = new Transform[3];
