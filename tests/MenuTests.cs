@@ -89,21 +89,19 @@ public class MenuTests : Game
 	public void SinglePlayerChoosesAvatarAndDifficultyThenLoadsTheTable()
 	{
 		Start(0);
-		Run("click SinglePlayer", "frames 2", "click Next", "click Next", "click Prev", "click Home", "frames 2");
-		Assert.Equal("1", Pref("myChar"));
-		Assert.Equal("0", Pref("aiChar"));
-		Run("click SinglePlayer", "frames 2");
-		Assert.Null(GameObject.Find("Avatar1"));
-		Assert.NotNull(GameObject.Find("Avatar2"));
-		Run("click HardMode");
+		Run("click SinglePlayer", "frames 2", "click Next", "click Next", "click Next", "click Prev", "click HardMode");
 		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal("2", Pref("myChar"));
+		Assert.Equal("1", Pref("aiChar"));
 		Assert.Equal("3", Pref("Difficult"));
 		Assert.Equal("2", Pref("LevelToLoad"));
 		GUITexture avatar = Commands.Find("Avatar").guiTexture;
 		Run("frames 1");
 		Assert.Contains(Host.Drawn, d => d.text != null && d.text.EndsWith("."));
-		Assert.Equal("avatar2", avatar.texture.name);
+		Assert.Equal("avatar3", avatar.texture.name);
 		Assert.Equal(2, Application.loadedLevel);
+		Run("frames 60", "click Confirm", "frames 60", "click Pause", "frames 60");
+		Assert.Contains(Host.Drawn, d => d.texture != null && d.texture.name == "avatar3");
 	}
 }
 
@@ -128,9 +126,16 @@ public class ShopTests : Game
 	public void TheChosenRoomIsShownAndUsedByLaterLoads()
 	{
 		Start(0);
-		Run("click Supplies", "frames 2", "click RoomsBG", "frames 2", "click Enter_Room2");
-		Assert.Equal("2", Pref("Room_Selected"));
-		Assert.Equal("selected", Commands.Find("Enter_Room2").guiTexture.texture.name);
+		Run("click Supplies", "frames 2", "click RoomsBG", "frames 2");
+		for (int room = 3; room >= 1; room--)
+		{
+			Run("click Enter_Room" + room);
+			Assert.Equal(room.ToString(), Pref("Room_Selected"));
+			for (int other = 1; other <= 3; other++)
+				Assert.Equal(other == room ? "selected" : "select", Commands.Find("Enter_Room" + other).guiTexture.texture.name);
+		}
+		Run("click Enter_Room3", "click Back", "frames 2", "click RoomsBG", "frames 2");
+		Assert.Equal("selected", Commands.Find("Enter_Room3").guiTexture.texture.name);
 		Assert.Equal("select", Commands.Find("Enter_Room1").guiTexture.texture.name);
 		Run("click Back", "frames 2", "click Back", "frames 2", "click SinglePlayer", "frames 2", "click EasyMode");
 		Assert.Equal("5", Pref("LevelToLoad"));

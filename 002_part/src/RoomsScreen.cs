@@ -74,6 +74,12 @@ public class RoomsScreen : GUIItemsManager
 			_room2_ButtonManager._texHoverState 	= _select_HoverImage;
 			_room2_ButtonManager._texSelectedState 	= _select_HoverImage;
 			_room2_ButtonManager._texDisabledState 	= _select_HoverImage;
+			
+			_room3_guiTexture.texture 				= _select_Image;
+			_room3_ButtonManager._texNormalState 	= _select_Image;
+			_room3_ButtonManager._texHoverState 	= _select_HoverImage;
+			_room3_ButtonManager._texSelectedState 	= _select_HoverImage;
+			_room3_ButtonManager._texDisabledState 	= _select_HoverImage;
 		}
 		else if(PlayerPrefs.GetInt("Room_Selected")== 2)
 		{
@@ -88,9 +94,21 @@ public class RoomsScreen : GUIItemsManager
 			_room1_ButtonManager._texHoverState 	= _select_HoverImage;
 			_room1_ButtonManager._texSelectedState 	= _select_HoverImage;
 			_room1_ButtonManager._texDisabledState 	= _select_HoverImage;
+			
+			_room3_guiTexture.texture 				= _select_Image;
+			_room3_ButtonManager._texNormalState 	= _select_Image;
+			_room3_ButtonManager._texHoverState 	= _select_HoverImage;
+			_room3_ButtonManager._texSelectedState 	= _select_HoverImage;
+			_room3_ButtonManager._texDisabledState 	= _select_HoverImage;
 		}
 		else if(PlayerPrefs.GetInt("Room_Selected")== 3)
 		{
+			_room3_guiTexture.texture 				= _alreadySelect_Image;
+			_room3_ButtonManager._texNormalState 	= _alreadySelect_Image;
+			_room3_ButtonManager._texHoverState 	= _alreadySelect_Image;
+			_room3_ButtonManager._texSelectedState 	= _alreadySelect_Image;
+			_room3_ButtonManager._texDisabledState 	= _alreadySelect_Image;
+			
 			_room1_guiTexture.texture 				= _select_Image;
 			_room1_ButtonManager._texNormalState 	= _select_Image;
 			_room1_ButtonManager._texHoverState 	= _select_HoverImage;

@@ -140,6 +140,8 @@ public class SinglePlayerScreen : GUIItemsManager
 	private void ChangeAvatar()
 	{ 
 		miAIChar = miDefaultChar == 1 ? _Charecters.Length:miDefaultChar -1;
+		PlayerPrefs.SetInt("myChar", miDefaultChar - 1);
+		PlayerPrefs.SetInt("aiChar", miAIChar - 1);
 		
 		int miCharToShow = miDefaultChar-1;
 		for(int i = 0; i < _Charecters.Length; i ++)
