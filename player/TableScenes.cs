@@ -22,15 +22,17 @@ public static partial class Scenes
 		Table t = new Table();
 		t.userCamera = MakeCamera("userCamera", new Vector3(-3, 3.6f, -24), new Vector3(20, 0, 0));
 		t.userCamera.tag = "MainCamera";
-		t.topCamera = MakeCamera("topCamera", new Vector3(-3, 40, -0.5f), new Vector3(90, 0, 0));
+		// Looking down with screen x along -z and screen y along +x, the axes the scripts map drags to.
+		t.topCamera = MakeCamera("topCamera", new Vector3(-3, 40, -0.5f), new Vector3(90, 90, 0));
 		t.topCamera.enabled = false;
 		Obj("CentereToGo", null).transform.position = new Vector3(-3, -3, -0.5f);
 
 		GameObject table = Obj("Snooker_table", null);
 		Add<BoxCollider>(table).size = new Vector3(20, 0.1f, 38);
 		table.transform.position = new Vector3(-3, -3, -0.5f);
+		// The balls rest on the cloth: its top is 0.49 under their centres, within the 0.5 that the computer casts down.
 		GameObject cloth = Obj("base", null);
-		cloth.transform.position = new Vector3(-3, -1.1f, -0.5f);
+		cloth.transform.position = new Vector3(-3, BallY - 0.59f, -0.5f);
 		Add<BoxCollider>(cloth).size = new Vector3(17, 0.2f, 34);
 		t.boundry = Add<BoxCollider>(Obj("Boundry", null));
 		t.boundry.size = new Vector3(17, 2, 34);
@@ -328,8 +330,12 @@ public static partial class Scenes
 		ai.gamec = game;
 		ai.AiBall = new Transform[8];
 		ai.AIBall = new GameObject[8];
-		ai.AiBall[7] = t.allballs[7].transform;
-		ai.AIBall[7] = t.allballs[7];
+		// Set in the inspector; GameControl refills them when the groups are assigned.
+		for (int i = 0; i < 8; i++)
+		{
+			ai.AiBall[i] = t.allballs[i].transform;
+			ai.AIBall[i] = t.allballs[i];
+		}
 		ai.distance = new int[15];
 		ai.distanceg = new int[15];
 		ai.baseLayer = 1;

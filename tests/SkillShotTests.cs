@@ -148,7 +148,12 @@ public class SkillShotRuleTests : SkillShotGame
 	public void AShotTouchingNoBallAndACueBallSunkOnTheFinishAreFouls()
 	{
 		StartLevel("1_1");
-		Shot(new string[0], new string[0]);
+		Run("down 512 700", "drag +200 +0", "up +0 +0", "frames 1");
+		Assert.Equal("board", Commands.Find("User_stick").GetComponent<UserControl2>().targetObject.tag);
+		Run("down midPlane", "drag +0 -20", "drag +0 -20", "up +0 +0");
+		// A cushion far off takes the full power: 7, x pull, x 1500, over the ball's mass, for one step.
+		Assert.Equal(7 * 0.04f * 1500 / 0.5f * Time.fixedDeltaTime, Commands.Find("whiteball").rigidbody.velocity.magnitude, 1);
+		Run("rest", "frames 5");
 		Assert.Equal("ArcadeFoul", Screen);
 		Run("frames 60");
 		Assert.Equal("LevelFailedScreen", Screen);

@@ -7,7 +7,7 @@ public abstract class TableGame : Game
 	protected GameControl Control { get { return Commands.Find("1AGameControl").GetComponent<GameControl>(); } }
 	protected GameObject Ball(string name) { return Commands.Find(name); }
 
-	protected void StartTable(int difficulty, float stickPower = 1f)
+	protected void StartTable(int difficulty, float stickPower = 1f, int level = 2)
 	{
 		PlayerPrefs.SetFloat("StickPower", stickPower);
 		PlayerPrefs.SetInt("GuideLines", 2);
@@ -15,7 +15,7 @@ public abstract class TableGame : Game
 		PlayerPrefs.SetInt("TopToDownAn", 1);
 		PlayerPrefs.SetInt("HrtuteShow", 1);
 		PlayerPrefs.SetInt("aiChar", 3);
-		Start(2);
+		Start(level);
 	}
 
 	// Confirms the cue ball where it is, once the panel takes taps, and waits for the camera.
@@ -51,7 +51,12 @@ public class TableTests : TableGame
 	public void TheCueBallIsPlacedInItsAreaAndConfirmHandsControlBack()
 	{
 		StartTable(2);
-		Run("down 512 300", "drag +10 +10", "drag +200 +200");
+		Camera top = Commands.Find("topCamera").camera;
+		Vector3 before = top.WorldToScreenPoint(Ball("whiteball").transform.position);
+		Run("down 512 300", "drag +10 +10");
+		Vector3 moved = top.WorldToScreenPoint(Ball("whiteball").transform.position) - before;
+		Assert.True(moved.x > 0 && moved.y > 0, "the cue ball follows the drag up and right in the top view: " + moved);
+		Run("drag +200 +200");
 		Vector3 p = Ball("whiteball").transform.position;
 		Assert.Equal(5.145918f, p.x, 3);
 		Assert.Equal(-16.70947f, p.z, 3);
@@ -86,16 +91,28 @@ public class TableTests : TableGame
 		Assert.True(Control.counting);
 	}
 
-	[Fact]
-	public void TheCornerSwitchesToTheTopCamera()
+	// The cue ball is left on its spot, 7.6 from the cushion, or placed by it; the corner switches to the
+	// top view, where the stick points toward the pointer below the ball, at the cushion.
+	[Theory]
+	[InlineData("+0 +0", 19.2f)]
+	[InlineData("-1 -70", 7.68f)]
+	public void TheTopViewAimsAtThePointerAndOnlyANearCushionTakesPower(string placement, float speed)
 	{
 		StartTable(2);
+		Run("down 512 300", "drag " + placement, "up +0 +0");
 		Confirm();
 		Run("click 10 10");
-		Assert.True(Commands.Find("topCamera").camera.enabled);
+		Camera top = Commands.Find("topCamera").camera;
+		Assert.True(top.enabled);
 		Assert.False(Commands.Find("userCamera").camera.enabled);
+		Vector3 ball = top.WorldToScreenPoint(Ball("whiteball").transform.position);
+		Run("down " + ball.x + " " + (ball.y - 100), "drag +0 -1", "up +0 +0");
+		Vector3 aim = top.WorldToScreenPoint(Ball("whiteball").transform.position + Commands.Find("hiddenpoint").transform.forward) - ball;
+		Assert.InRange(Vector2.Angle(aim, new Vector2(0, -1)), 0f, 10f);
 		Run("click 10 10");
 		Assert.True(Commands.Find("userCamera").camera.enabled);
+		Shoot();
+		Assert.Equal(speed, Ball("whiteball").rigidbody.velocity.magnitude, 1);
 	}
 }
 
@@ -160,6 +177,13 @@ public class RuleTests : TableGame
 			Assert.True(Control.aiChance, contact ?? "no contact");
 			Assert.NotNull(GameObject.Find("Foul(Clone)"));
 		}
+		// The potted cue ball: the computer puts it on the cloth beside one of its balls and strokes at that ball.
+		Run("frames 400");
+		Vector3 cue = Ball("whiteball").transform.position;
+		Assert.Equal(Scenes.BallY, cue.y, 3);
+		GameObject target = System.Array.Find(GameObject.FindGameObjectsWithTag("AIBall"), b => Mathf.Abs(Vector3.Distance(b.transform.position, cue) - 1.5f) < 0.01f);
+		Assert.NotNull(target);
+		Assert.Equal(0f, Vector3.Angle(Ball("whiteball").rigidbody.velocity, target.transform.position - cue), 0);
 	}
 
 	[Fact]
@@ -212,6 +236,27 @@ public class ComputerTests : TableGame
 		Assert.True(Commands.Find("User_stick").GetComponent<UserControl>().enabled);
 	}
 
+	// From this spot the Medium computer plays off a cushion; leaving it, the cue ball is sent at its ball.
+	[Fact]
+	public void OnMediumABankShotIsSteeredOffTheCushionTowardItsBall()
+	{
+		StartTable(2);
+		Run("down 512 300", "drag +5 +30", "up +0 +0");
+		LegalBreak(null);
+		Run("frames 400");
+		AI ai = Ball("whiteball").GetComponent<AI>();
+		Assert.True(ai.reflactionSelected);
+		Assert.NotEqual(0f, Ball("whiteball").rigidbody.velocity.magnitude);
+		Run("contact whiteball Cushion2");
+		Assert.True(ai.reflactionSelected);
+		Run("frames 1");
+		Assert.False(ai.reflactionSelected);
+		Vector3 chosen = Ball(ai.selectedObject).transform.position;
+		Vector3 spot = chosen - (ai.holeSelected.position - chosen).normalized * 0.4f;
+		Assert.Equal(0f, Vector3.Angle(Ball("whiteball").rigidbody.velocity, spot - Ball("whiteball").transform.position), 0);
+		Assert.DoesNotContain(Output, l => l.StartsWith("exception"));
+	}
+
 	[Fact]
 	public void AfterTheComputerPotsTheCueBallThePlayerPlacesIt()
 	{
@@ -255,12 +300,12 @@ public class PanelTests : TableGame
 	[Fact]
 	public void RetryRestartsTheTableAndHomeGoesToTheMenu()
 	{
-		StartTable(2);
+		StartTable(2, 1f, 5);
 		Confirm();
 		Run("frames 60", "click Pause", "frames 60", "click Retry", "frames 1");
 		Assert.True(Printed("bonjour: full-screen ad"));
-		Assert.Equal(2, Application.loadedLevel);
-		Assert.Equal(2, Output.FindAll(l => l == "level 2 loaded").Count);
+		Assert.Equal(5, Application.loadedLevel);
+		Assert.Equal(2, Output.FindAll(l => l == "level 5 loaded").Count);
 		Confirm();
 		Run("frames 60", "click Pause", "frames 60", "click Home", "frames 1");
 		Assert.Equal(0, Application.loadedLevel);

@@ -91,7 +91,7 @@ public class SinglePlayerUIHandler : MonoBehaviour
 		{
 			if(network==0)
 			{
-				Application.LoadLevel(2);
+				Application.LoadLevel(Application.loadedLevel);
 			}
 			else
 			{

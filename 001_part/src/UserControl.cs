@@ -668,6 +668,7 @@ public class UserControl : MonoBehaviour
 							// Centre of the cue ball when it touches the cushion: half a diameter
 							// out along the surface normal from the hit point.
 							beforeHitwballpos = hit.point + (0.5f * hit.normal);
+							beforeHitwballdistance = Vector3.Distance(whiteBall.transform.position, beforeHitwballpos);
 							afterHitwballdirection = Vector3.Reflect(hiddenPoint.transform.forward, hit.normal).normalized;
 							boundryHitnormal = -hit.normal.normalized;
 							testBall.transform.position = beforeHitwballpos;

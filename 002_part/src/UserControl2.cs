@@ -869,6 +869,7 @@ public class UserControl2 : MonoBehaviour
 							// Ball centre stops half a unit off the cushion surface, matching the
 							// 0.498 sphere-cast radius.
 							beforeHitwballpos=ballHit.point+0.5f*ballHit.normal;
+							beforeHitwballdistance=Vector3.Distance(whiteBall.transform.position, beforeHitwballpos);
 							afterHitwballdirection=Vector3.Reflect(hiddenPoint.transform.forward,ballHit.normal).normalized;
 							boundryHitnormal=(-ballHit.normal).normalized;
 							

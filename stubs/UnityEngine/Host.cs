@@ -14,6 +14,7 @@ namespace UnityEngine
 		static readonly List<Coroutine> sCoroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<Object, float>> sDestroys = new List<KeyValuePair<Object, float>>();
 		static readonly Dictionary<string, MethodInfo> sMethods = new Dictionary<string, MethodInfo>();
+		static readonly List<KeyValuePair<GameObject, GameObject>> sExits = new List<KeyValuePair<GameObject, GameObject>>();
 		static bool sBuilding;
 		internal static int sPendingLevel = -1;
 
@@ -34,6 +35,7 @@ namespace UnityEngine
 			sObjects.Clear();
 			sCoroutines.Clear();
 			sDestroys.Clear();
+			sExits.Clear();
 			sPendingLevel = -1;
 			Time.time = 0;
 			Time.timeScale = 1f;
@@ -183,6 +185,15 @@ namespace UnityEngine
 			RunStarts();
 			if (Time.timeScale > 0f)
 				Each("FixedUpdate");
+			foreach (KeyValuePair<GameObject, GameObject> e in sExits.ToArray())
+			{
+				sExits.Remove(e);
+				if (!e.Key.mDestroyed && !e.Value.mDestroyed)
+				{
+					e.Key.SendMessage("OnCollisionExit", new Collision { collider = e.Value.collider });
+					e.Value.SendMessage("OnCollisionExit", new Collision { collider = e.Key.collider });
+				}
+			}
 			RunStarts();
 			Each("Update");
 			ResumeCoroutines(false);
@@ -224,7 +235,8 @@ namespace UnityEngine
 		public static void PointerUp(Vector2 p) { Input.mousePosition = p; Input.sHeld = false; Input.sUp = true; }
 		public static void Key(KeyCode k) { Input.sKeysDown.Add(k); }
 
-		// The engine's contact report: both objects get OnCollisionEnter, or OnTriggerEnter where either is a trigger.
+		// The engine's contact report: both objects get OnCollisionEnter, and OnCollisionExit on the next frame,
+		// or OnTriggerEnter where either is a trigger.
 		public static void Contact(GameObject a, GameObject b)
 		{
 			Collider ca = a.collider, cb = b.collider;
@@ -239,6 +251,7 @@ namespace UnityEngine
 			{
 				a.SendMessage("OnCollisionEnter", new Collision { collider = cb, relativeVelocity = vb - va });
 				b.SendMessage("OnCollisionEnter", new Collision { collider = ca, relativeVelocity = va - vb });
+				sExits.Add(new KeyValuePair<GameObject, GameObject>(a, b));
 			}
 		}
 		// The engine's report that everything has come to rest.
