@@ -21,9 +21,20 @@ public static partial class Scenes
 			NonSinkBallsManager keep = Add<NonSinkBallsManager>(balls);
 			keep._ballNotToSink = new GameObject[] { balls.transform.GetChild(count - 1).gameObject };
 			keep._challengeMessage = "Do not sink ball " + count;
-			keep._challengeObject = Host.Prefab(Text(null, "Challenge", 0.5f, 0.8f, "").gameObject);
+			keep._challengeObject = Banner("Challenge", 0.8f);
 		}
 		return Host.Prefab(balls);
+	}
+
+	// A text that slides in from the right to row y, stays three seconds and slides out again.
+	static GameObject Banner(string name, float y)
+	{
+		GUIText text = Text(null, name, 1.5f, y, "");
+		AnimateMessage animate = Add<AnimateMessage>(text.gameObject);
+		animate._displayPosition = new Vector3(0.5f, y, 0f);
+		animate._displayForTime = 3f;
+		animate._speed = 2f;
+		return Host.Prefab(text.gameObject);
 	}
 
 	static void SkillShotTable()
@@ -33,7 +44,7 @@ public static partial class Scenes
 		GameObject manager = Obj("GameManager", null);
 		ArcadeGameHandler game = Add<ArcadeGameHandler>(manager);
 		TipsBannerManager tips = Add<TipsBannerManager>(manager);
-		tips._challengeObject = Host.Prefab(Text(null, "TipBanner", 0.5f, 0.7f, "").gameObject);
+		tips._challengeObject = Banner("TipBanner", 0.7f);
 		CheckForVelocity check = Add<CheckForVelocity>(manager);
 		check._balls = new GameObject[1];
 		GamePlayArcade play = Add<GamePlayArcade>(Obj("GamePlay", null));
@@ -54,7 +65,7 @@ public static partial class Scenes
 
 		Texture2D star = Blank("star"), noStar = Blank("noStar");
 		Arcade_Level_Finish finish = MakeScreen<Arcade_Level_Finish>("LevelFinishScreen", "Next", "Restart", "Menu");
-		Arcade_Level_Finish last = MakeScreen<Arcade_Level_Finish>("Last_LevelFinish", "Next", "Restart", "Menu");
+		Arcade_Level_Finish last = MakeScreen<Arcade_Level_Finish>("Last_LevelFinish", "Restart", "Menu");
 		foreach (Arcade_Level_Finish screen in new[] { finish, last })
 		{
 			screen._enableStar = star;

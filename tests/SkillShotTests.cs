@@ -30,6 +30,18 @@ public abstract class SkillShotGame : Game
 	}
 
 	protected void NextShot() { Run("frames 60"); }
+
+	// Plays a level to its end in the given shots, each touching ball 1; the last one sinks it.
+	protected void Finish(string stageLevel, int shots)
+	{
+		StartLevel(stageLevel);
+		for (int i = 1; i < shots; i++)
+		{
+			Shot(new[] { "1" }, new string[0]);
+			NextShot();
+		}
+		Shot(new[] { "1" }, new[] { "1" });
+	}
 }
 
 public class SkillShotTests : SkillShotGame
@@ -47,6 +59,8 @@ public class SkillShotTests : SkillShotGame
 		Assert.Equal("2 Cue Balls Left for 3 Stars", GameObject.Find("TipBanner(Clone)").guiText.text);
 		NextShot();
 		Assert.True(Commands.Find("User_stick").GetComponent<UserControl2>().controlflag);
+		Run("frames 1000");
+		Assert.Null(GameObject.Find("TipBanner(Clone)"));
 	}
 
 	[Fact]
@@ -58,33 +72,38 @@ public class SkillShotTests : SkillShotGame
 		Assert.Equal(ArcadeGameHandler._gameStates.GAMEOVER, Handler._currectState);
 	}
 
+	// Ball 2 of the third level must not sink: touching it first is a foul, and sinking it fails the level.
 	[Fact]
-	public void HittingABallThatMustNotSinkIsAFoul()
+	public void TheBallThatMustNotSinkIsAFoulToTouchFirstOrToSink()
 	{
 		StartLevel("1_3");
 		Assert.Equal("Do not sink ball 2", GameObject.Find("Challenge(Clone)").guiText.text);
-		Run("down 512 700", "drag +40 +0", "up +0 +0", "frames 1");
-		while (Commands.Find("User_stick").GetComponent<UserControl2>().targetObject.tag != "AIBall")
-			Run("down 512 700", "drag +5 +0", "up +0 +0", "frames 1");
-		Run("down midPlane", "drag +0 -20", "drag +0 -20", "up +0 +0");
-		// The engine moves the cue ball on to its contact.
-		Commands.Find("whiteball").transform.position = Commands.Find("Balls1_3(Clone)/2").transform.position;
-		Run("frames 1");
+		Shot(new[] { "2", "1" }, new string[0]);
 		Assert.Equal(ArcadeGameHandler._gameStates.GAMEOVER, Handler._currectState);
 		Assert.Equal("ArcadeFoul", Screen);
+		Run("frames 60");
+		Assert.Equal("LevelFailedScreen", Screen);
+
+		StartLevel("1_3");
+		Run("down midPlane", "drag +0 -20", "drag +0 -20", "up +0 +0", "contact whiteball 1", "contact 1 2", "contact 2 Hole6", "rest", "frames 5");
+		Assert.Equal("ArcadeFoul", Screen);
+		Assert.False(PlayerPrefs.HasKey("Stage_1Level_3_stars"));
+		Assert.False(PlayerPrefs.HasKey("2_Level_1_Lock"));
 	}
 }
 
 public class SkillShotResultTests : SkillShotGame
 {
-	[Fact]
-	public void SinkingTheBallsFinishesWithStarsAndUnlocksTheNextLevel()
+	[Theory]
+	[InlineData(1, 3)]
+	[InlineData(4, 2)]
+	[InlineData(5, 1)]
+	public void SinkingTheBallsFinishesWithStarsForTheShotsAndUnlocksTheNextLevel(int shots, int stars)
 	{
-		StartLevel("1_1");
-		Shot(new[] { "1" }, new[] { "1" });
+		Finish("1_1", shots);
 		Assert.Equal("LevelFinishScreen", Screen);
-		Assert.Equal(3, Levels._getStars);
-		Assert.Equal(3, PlayerPrefs.GetInt("Stage_1Level_1_stars"));
+		Assert.Equal(stars, Levels._getStars);
+		Assert.Equal(stars, PlayerPrefs.GetInt("Stage_1Level_1_stars"));
 		Assert.Equal(1, PlayerPrefs.GetInt("1_Level_2_Lock"));
 		Run("frames 2", "click Next", "frames 2");
 		Assert.Equal("InitialScreen", Screen);
@@ -94,27 +113,6 @@ public class SkillShotResultTests : SkillShotGame
 
 public class SkillShotRuleTests : SkillShotGame
 {
-	void Finish(string stageLevel, int shots)
-	{
-		StartLevel(stageLevel);
-		for (int i = 1; i < shots; i++)
-		{
-			Shot(new[] { "1" }, new string[0]);
-			NextShot();
-		}
-		Shot(new[] { "1" }, new[] { "1" });
-	}
-
-	[Fact]
-	public void StarsFollowTheShotsTaken()
-	{
-		Finish("1_1", 4);
-		Assert.Equal(2, Levels._getStars);
-		Assert.Equal(2, PlayerPrefs.GetInt("Stage_1Level_1_stars"));
-		Finish("1_1", 5);
-		Assert.Equal(1, PlayerPrefs.GetInt("Stage_1Level_1_stars"));
-	}
-
 	[Fact]
 	public void TheLastLevelOfAStageUnlocksTheNextStage()
 	{
@@ -128,6 +126,14 @@ public class SkillShotRuleTests : SkillShotGame
 		Assert.Equal("Last_LevelFinish", Screen);
 		Run("frames 60");
 		Assert.NotNull(GameObject.Find("Fireworks(Clone)"));
+		Assert.Null(GameObject.Find("ScreenManager/Last_LevelFinish/Next"));
+		int loads = Output.FindAll(l => l == "level 4 loaded").Count;
+		Run("click Restart", "frames 60");
+		Assert.Equal(loads + 1, Output.FindAll(l => l == "level 4 loaded").Count);
+		Assert.Equal("2_3", Scenes.SkillLevel(Levels.GetLevel())._name);
+		Shot(new[] { "1" }, new[] { "1", "2" });
+		Run("frames 2", "click Menu");
+		Assert.Equal(0, Application.loadedLevel);
 	}
 
 	[Fact]

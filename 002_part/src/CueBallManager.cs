@@ -3,7 +3,9 @@ using UnityEngine;
 /// <summary>
 /// Skill-shot ball state: contacts with balls are counted. The ArcadeGameHandler's one sits on
 /// the cue ball; every ball of the table carries one, so that a pocket reaches the game: the cue
-/// ball is reported as sunk, any other ball counts towards the level and leaves the table.
+/// ball is reported as sunk, a ball that must not sink fails the level, any other ball counts
+/// towards the level; both leave the table. The cue ball touching a ball that must not sink
+/// first is a foul.
 /// </summary>
 public class CueBallManager : MonoBehaviour
 {
@@ -11,6 +13,8 @@ public class CueBallManager : MonoBehaviour
 
 	void OnCollisionEnter(Collision other)
 	{
+		if (other.collider.tag == "AIBall" && m_collsionCount == 0 && ArcadeGameHandler.instance._cueManager == this)
+			ArcadeGameHandler.instance.OnGameOver();
 		if (other.collider.tag == "ball")
 			m_collsionCount++;
 		if (other.collider.tag != "Hole")
@@ -23,7 +27,10 @@ public class CueBallManager : MonoBehaviour
 		}
 		else
 		{
-			ArcadeGameHandler.instance._levelManager.OnBallSink();
+			if (tag == "AIBall")
+				ArcadeGameHandler.instance.OnGameOver();
+			else
+				ArcadeGameHandler.instance._levelManager.OnBallSink();
 			gameObject.SetActive(false);
 		}
 	}
