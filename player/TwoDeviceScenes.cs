@@ -12,6 +12,8 @@ public static partial class Scenes
 		SenderReceiver link = Add<SenderReceiver>(controlObject);
 		GameObject playObject = Obj("gameplay", null);
 		gameplay play = Add<gameplay>(playObject);
+		// Off until MultiPlayerControl hands this side the turn.
+		playObject.SetActive(false);
 		SinglePlayerUIHandler ui = Add<SinglePlayerUIHandler>(Obj("MultiPlayerUIHandler", null));
 		UserControl user = Add<UserControl>(t.userStick);
 		Obj("P2Stick", null).transform.position = new Vector3(100, 100, 100);

@@ -129,6 +129,7 @@ public static class Bonjour
 	public static void Connect(float number, int network)
 	{
 		sNumber = number;
+		ResetValues(network);
 		Host.Output("bonjour: connect " + (network == 1 ? "Game Center" : "Bluetooth"));
 		Send("hello");
 	}

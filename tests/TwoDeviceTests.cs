@@ -21,18 +21,21 @@ public abstract class TwoDeviceGame : IDisposable
 		Second.Dispose();
 	}
 
-	// Both open MultiPlayerScreen and choose Game Center; the table loads on both.
-	protected void Pair()
+	// Both open MultiPlayerScreen and choose Game Center; the table of the chosen room loads on both.
+	protected void Pair(int room = 1)
 	{
-		Connect();
+		Connect(room);
 		foreach (Copy c in new[] { First, Second })
 			c.Run("frames 260");
 	}
 
-	protected void Connect()
+	protected void Connect(int room = 1)
 	{
 		foreach (Copy c in new[] { First, Second })
-			c.Run("frames 3", "click MultiPlayer", "frames 2", "click GameCenter", "frames 2");
+		{
+			c.Run("frames 3", "click Supplies", "frames 2", "click RoomsBG", "frames 2", "click Enter_Room" + room, "click Back", "frames 2", "click Back", "frames 2");
+			c.Run("click MultiPlayer", "frames 2", "click GameCenter", "frames 2");
+		}
 		for (int i = 0; i < 3; i++)
 			foreach (Copy c in new[] { First, Second })
 				c.Run("frames 2");
@@ -94,7 +97,8 @@ public class TwoDeviceTests : TwoDeviceGame
 	[Fact]
 	public void AWholeGameAcrossTwoDevices()
 	{
-		Pair();
+		Pair(2);
+		Assert.Equal(7, First.Level);
 		PlaceForBreak();
 		Assert.Equal("True", Player1.Ask("field User_stick UserControl enabled"));
 		Assert.Equal("False", Player2.Ask("field User_stick UserControl enabled"));
@@ -103,7 +107,8 @@ public class TwoDeviceTests : TwoDeviceGame
 		Assert.Equal(Player1.Ask("field Stick_pivotcenter Transform eulerAngles"), Player2.Ask("field P2Stick Transform eulerAngles"));
 		Shoot(Player1);
 		Player2.Run("frames 2");
-		Assert.Equal("0", Player2.Ask("pref magnitude"));
+		Assert.NotEqual("(0.0, 0.0, 0.0)", Player2.Ask("field whiteball Rigidbody velocity"));
+		Assert.Equal(Player1.Ask("field whiteball Rigidbody velocity"), Player2.Ask("field whiteball Rigidbody velocity"));
 		Settle(Player1, Player2, LegalBreak("3"));
 		Assert.Equal("True", Player1.Ask("field MultiPlayerControl MultiPlayerControl myChance"));
 		Assert.Equal("False", Player2.Ask("field MultiPlayerControl MultiPlayerControl myChance"));
@@ -119,25 +124,35 @@ public class TwoDeviceTests : TwoDeviceGame
 		Player2.Run("frames 2");
 		Assert.Equal("False", Player2.Ask("field MultiPlayerControl MultiPlayerControl paused"));
 
+		// The rest of the group in one shot, then the 8 wins.
+		Shoot(Player1);
+		Settle(Player1, Player2, "contact whiteball 1", "contact 1 Hole2", "contact 2 Hole2", "contact 4 Hole2", "contact 5 Hole2", "contact 6 Hole2", "contact 7 Hole2");
+		Assert.Equal("7", Player1.Ask("field MultiPlayerControl SenderReceiver myScore"));
 		Shoot(Player1);
 		Settle(Player1, Player2, "contact whiteball 8", "contact 8 Hole2");
 		Player2.Run("frames 5");
-		Assert.NotNull(Player1.Run("objects").Find(l => l == "object YouLost(Clone)"));
-		Assert.NotNull(Player2.Run("objects").Find(l => l == "object YouWon(Clone)"));
+		Assert.Single(Player1.Run("objects").FindAll(l => l.StartsWith("object You")), "object YouWon(Clone)");
+		Assert.Single(Player2.Run("objects").FindAll(l => l.StartsWith("object You")), "object YouLost(Clone)");
 
 		Player1.Run("frames 60", "click Retry", "frames 2");
 		Player2.Run("frames 60");
 		Assert.NotNull(Player2.Run("objects").Find(l => l == "object MatchRequest(Clone)"));
 		Player2.Run("click Retry", "frames 2");
 		Player1.Run("frames 2");
-		Assert.Equal(2, Player1.Times("level 3 loaded"));
-		Assert.Equal(2, Player2.Times("level 3 loaded"));
-		Assert.Equal("1", Player2.Ask("pref Player"));
+		Assert.Equal(2, Player1.Times("level 7 loaded"));
+		Assert.Equal(2, Player2.Times("level 7 loaded"));
+		Assert.Equal("2", Player2.Ask("pref Player"));
 
-		Player2.Run("frames 60", "click Confirm", "frames 60", "click Pause", "frames 60", "click Home", "frames 2");
-		Player1.Run("frames 2");
+		Player1.Run("frames 60", "click Confirm", "frames 60", "click Pause", "frames 60", "click Home", "frames 2");
+		Player2.Run("frames 2");
 		Assert.Equal(0, Player2.Level);
 		Assert.Equal(0, Player1.Level);
+		Pair(2);
+		foreach (Copy c in new[] { First, Second })
+			c.Run("frames 600");
+		Assert.Equal(7, First.Level);
+		Assert.Equal("False", First.Ask("field MultiPlayerControl MultiPlayerControl paused"));
+		Assert.Equal("False", Second.Ask("field MultiPlayerControl MultiPlayerControl paused"));
 	}
 }
 
@@ -149,12 +164,21 @@ public class TwoDeviceRuleTests : TwoDeviceGame
 		Pair();
 		PlaceForBreak();
 		Shoot(Player1);
-		Settle(Player1, Player2, LegalBreak("3"));
+		// A break reaching one cushion is no foul when it pots.
+		Settle(Player1, Player2, "contact whiteball 1", "contact 1 Cushion3", "contact 3 Hole6");
+		Assert.Equal("True", Player1.Ask("field MultiPlayerControl MultiPlayerControl myChance"));
+		Assert.Equal("False", Player2.Ask("field MultiPlayerControl SenderReceiver scratchSender"));
 		Shoot(Player1);
 		Settle(Player1, Player2, "contact whiteball 1");
 		Assert.Equal("False", Player1.Ask("field MultiPlayerControl MultiPlayerControl myChance"));
 		Assert.Equal("True", Player2.Ask("field MultiPlayerControl MultiPlayerControl myChance"));
 		Assert.Equal("True", Player2.Ask("field User_stick UserControl enabled"));
+		// The 8 before the group loses.
+		Shoot(Player2);
+		Settle(Player2, Player1, "contact whiteball 9", "contact 8 Hole2");
+		Player1.Run("frames 5");
+		Assert.NotNull(Player2.Run("objects").Find(l => l == "object YouLost(Clone)"));
+		Assert.NotNull(Player1.Run("objects").Find(l => l == "object YouWon(Clone)"));
 	}
 
 	[Fact]
@@ -165,7 +189,16 @@ public class TwoDeviceRuleTests : TwoDeviceGame
 		Shoot(Player1);
 		Settle(Player1, Player2, LegalBreak("3"));
 		Shoot(Player1);
-		Settle(Player1, Player2, "contact whiteball 1", "contact whiteball Hole1");
+		Settle(Player1, Player2, "contact whiteball 1", "contact 1 Hole2");
+		Assert.Equal("2", Player1.Ask("field MultiPlayerControl SenderReceiver myScore"));
+		Assert.Equal("2", Player2.Ask("field MultiPlayerControl SenderReceiver otherPlayerScore"));
+		Assert.Equal("0", Player2.Ask("field MultiPlayerControl SenderReceiver myScore"));
+		Shoot(Player1);
+		Player2.Run("frames 2", "contact whiteball Hole1", "rest");
+		Player1.Run("contact whiteball 2", "contact whiteball Hole1", "rest");
+		Assert.Contains("object Foul(Clone)", Player1.Run("frames 150", "objects"));
+		Player1.Run("frames 150");
+		Player2.Run("frames 5");
 		Assert.Equal("True", Player2.Ask("field MultiPlayerControl SenderReceiver scratchSender"));
 		Assert.NotNull(Player2.Run("objects").Find(l => l == "object ConfirmPanel(Clone)"));
 		Player2.Run("down 512 300", "drag -20 -20", "drag -20 -20");

@@ -210,8 +210,8 @@ public class MultiPlayerBallFixPos : MonoBehaviour {
 				}
 				
 				if (!ball8.active && senderreceiver.myScore >= 7 ) {
-					senderreceiver.iWon = false;
-					senderreceiver.otherPlayerWon = true;	
+					senderreceiver.iWon = true;
+					senderreceiver.otherPlayerWon = false;	
 					gameObject.active = false;
 					print(senderreceiver.myScore);
 					print("I Won_2");

@@ -77,8 +77,8 @@ public class MultiPlayerControl : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// After game over: shows the rematch prompt once when a request arrives, and reloads scene 3
-	/// after the opponent confirms.
+	/// After game over: shows the rematch prompt once when a request arrives, and reloads the
+	/// table after the opponent confirms.
 	/// </summary>
 	public virtual void Update(){
 		if (isGameOver && !messageLoaded && Bonjour.IsRequestReceived (network)) {
@@ -90,7 +90,7 @@ public class MultiPlayerControl : MonoBehaviour {
 			Bonjour.ResetValues(network);
 			ResetGameValues();
 			BallStatusUpdated = false;
-			Application.LoadLevel (3);
+			Application.LoadLevel (Application.loadedLevel);
 		}
 	}
 
@@ -98,7 +98,7 @@ public class MultiPlayerControl : MonoBehaviour {
 		Bonjour.ResetValues(network);
 		ResetGameValues();
 		Bonjour.SendRematchIsConfirm (network);
-		Application.LoadLevel (3);
+		Application.LoadLevel (Application.loadedLevel);
 	}
 
 	/// <summary>

@@ -109,6 +109,7 @@ public class SenderReceiver : MonoBehaviour {
 		// balls[7] going inactive while all balls are still ends the game; iWon picks which winner
 		// code is sent and stored locally.
 		if(((multiPlayerControl.myChance && !(balls[7].active)) && this.CheckVelocity())) {
+			winnerLoadDone = true;
 			if(iWon) {
 				Bonjour.SendWinner(1, network);
 				PlayerPrefs.SetInt("winner", 2);
@@ -391,11 +392,11 @@ public class SenderReceiver : MonoBehaviour {
 			// Reset every shot so a potted ball only counts for the shot it fell on.
 			nonBreakBallPotted = 0;
 			multiPlayerControl.SetScriptsStatus();
-			if((multiPlayerControl.breakShot && !(multiPlayerControl.myChance))) {
+			if(multiPlayerControl.breakShot) {
 				multiPlayerControl.breakShot = false;
 				this.CheckCollisions();
-				// Fewer than 4 cushion hits summed from HsBreak makes the break a foul.
-				if((boundryCollisions < 4)) {
+				// Fewer than 4 cushion hits summed from HsBreak, with nothing potted, makes the break a foul.
+				if((boundryCollisions < 4 && onBreakBallsPotted == 0)) {
 					scratch = true;
 					scratchSender = false;
 					multiPlayerControl.LoadFoulOnBrekShot();
