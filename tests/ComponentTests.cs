@@ -11,12 +11,10 @@ public class ComponentTests : Game
 	{
 		Start(0);
 		Camera camera = Commands.Find("userCamera").camera;
-		UnityEngine.Screen.SetResolution(1920, 1080, false);
-		Run("frames 2");
+		Run("resize 1920 1080", "frames 2");
 		Assert.Equal(0.125f, camera.rect.x, 3);
 		Assert.Equal(0.75f, camera.rect.width, 3);
-		UnityEngine.Screen.SetResolution(800, 800, false);
-		Run("frames 1");
+		Run("resize 800 800", "frames 1");
 		Assert.Equal(0.125f, camera.rect.y, 3);
 		Assert.Equal(0.75f, camera.rect.height, 3);
 	}
@@ -35,8 +33,9 @@ public class ComponentTests : Game
 		Assert.Equal(0.78f, slider._sliderTab.transform.position.x, 3);
 		Run("down 512 384", "drag 1000 384");
 		Assert.Equal(0.8f, slider._sliderTab.transform.position.x, 3);
-		Run("drag 512 384", "up +0 +0");
-		Assert.Equal(0.5f, PlayerPrefs.GetFloat("Sensitivity"), 3);
+		// Released at 0.65 of the screen, the tab's range 0.2 to 0.8 stores 0.75.
+		Run("drag 665.6 384", "up +0 +0");
+		Assert.Equal(0.75f, PlayerPrefs.GetFloat("Sensitivity"), 3);
 	}
 
 	[Fact]
@@ -48,10 +47,17 @@ public class ComponentTests : Game
 	}
 
 	[Fact]
-	public void TheCameraTurnsWithTheTouch()
+	public void TheCameraTurnsWithTheTouchOrTheMouse()
 	{
 		CameraRotate rotate = Attach<CameraRotate>("Stadium");
 		Run("frames 1", "down 500 300", "drag +30 +0");
+		Assert.Equal(30f, rotate.transform.eulerAngles.y, 2);
+		Application.platform = RuntimePlatform.OSXEditor;
+		CameraRotate desktop = Attach<CameraRotate>("DesktopStadium");
+		Run("frames 1", "drag +30 +0");
+		Application.platform = RuntimePlatform.IPhonePlayer;
+		// Mouse X is a tenth of the pointer's move.
+		Assert.Equal(3f, desktop.transform.eulerAngles.y, 2);
 		Assert.Equal(30f, rotate.transform.eulerAngles.y, 2);
 	}
 
@@ -67,8 +73,9 @@ public class ComponentTests : Game
 		cars.topCamera.enabled = false;
 		cars.stadiumCamera.enabled = false;
 		Run("frames 10");
-		Assert.Equal(10f, cars.car1.transform.position.magnitude, 3);
-		Assert.NotEqual(0f, cars.car1.transform.position.z);
+		// 100 degrees a second, negated: car 1 turns 20 degrees from x toward z in ten frames.
+		Assert.Equal(10f * Mathf.Cos(20f * Mathf.Deg2Rad), cars.car1.transform.position.x, 3);
+		Assert.Equal(10f * Mathf.Sin(20f * Mathf.Deg2Rad), cars.car1.transform.position.z, 3);
 		Assert.True(cars.stadiumCamera.enabled);
 		cars.topCamera.enabled = true;
 		Run("frames 1");

@@ -4,7 +4,7 @@ using System.Globalization;
 
 namespace UnityEngine.SocialPlatforms
 {
-	public enum UserScope { Global, FriendsOnly }
+	public enum UserScope { Global }
 }
 
 namespace UnityEngine.SocialPlatforms.GameCenter

@@ -8,11 +8,9 @@ namespace UnityEngine
 	[Flags]
 	public enum RigidbodyConstraints
 	{
-		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-		FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotation = 112, FreezeAll = 126
 	}
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+	public enum ScaleMode { StretchToFill }
 
 	public class Texture : Object
 	{
@@ -35,7 +33,7 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public Material material, sharedMaterial;
+		public Material material;
 	}
 	public class LineRenderer : Renderer
 	{
@@ -52,9 +50,8 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public float volume = 1f, pitch = 1f;
-		public bool isPlaying;
-		public void Play() { isPlaying = true; }
+		public float volume = 1f;
+		public void Play() { }
 		public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume) { }
 	}
 
@@ -160,9 +157,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider;
-		public Vector3 relativeVelocity;
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public struct RaycastHit
@@ -208,31 +202,18 @@ namespace UnityEngine
 			return hits.Count > 0;
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 direction) { return Raycast(origin, direction, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { return Raycast(origin, direction, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int mask) { return Cast(origin, direction, 0f, distance, mask).Count > 0; }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { return Raycast(origin, direction, out hit, Mathf.Infinity, DefaultRaycastLayers); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { return Raycast(origin, direction, out hit, distance, DefaultRaycastLayers); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int mask)
 		{
 			return First(Cast(origin, direction, 0f, distance, mask), out hit);
 		}
-		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray.origin, ray.direction, out hit, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray.origin, ray.direction, out hit, distance, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int mask) { return Raycast(ray.origin, ray.direction, out hit, distance, mask); }
-		public static bool Raycast(Ray ray, float distance, int mask) { return Raycast(ray.origin, ray.direction, distance, mask); }
-		public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray.origin, ray.direction, Mathf.Infinity, DefaultRaycastLayers); }
-		public static RaycastHit[] RaycastAll(Ray ray, float distance) { return RaycastAll(ray.origin, ray.direction, distance, DefaultRaycastLayers); }
-		public static RaycastHit[] RaycastAll(Ray ray, float distance, int mask) { return RaycastAll(ray.origin, ray.direction, distance, mask); }
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance) { return RaycastAll(origin, direction, distance, DefaultRaycastLayers); }
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance, int mask) { return Cast(origin, direction, 0f, distance, mask).ToArray(); }
-		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hit) { return SphereCast(origin, radius, direction, out hit, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hit, float distance) { return SphereCast(origin, radius, direction, out hit, distance, DefaultRaycastLayers); }
 		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hit, float distance, int mask)
 		{
 			return First(Cast(origin, direction, radius, distance, mask), out hit);
 		}
-		public static bool SphereCast(Ray ray, float radius, out RaycastHit hit, float distance, int mask) { return SphereCast(ray.origin, radius, ray.direction, out hit, distance, mask); }
 		public static bool CheckSphere(Vector3 position, float radius) { return CheckSphere(position, radius, DefaultRaycastLayers); }
 		public static bool CheckSphere(Vector3 position, float radius, int mask)
 		{
@@ -245,8 +226,7 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth, orthographicSize = 5f;
-		public bool orthographic;
+		public float fieldOfView = 60f, nearClipPlane = 0.3f;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public static Camera main
 		{
@@ -260,7 +240,7 @@ namespace UnityEngine
 		}
 		public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
 		public float aspect { get { Rect p = pixelRect; return p.height == 0 ? 1f : p.width / p.height; } }
-		float HalfHeight(float z) { return orthographic ? orthographicSize : z * Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2f); }
+		float HalfHeight(float z) { return z * Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2f); }
 
 		public Vector3 WorldToScreenPoint(Vector3 p)
 		{
@@ -279,8 +259,6 @@ namespace UnityEngine
 		public Ray ScreenPointToRay(Vector3 s)
 		{
 			Vector3 near = ScreenToWorldPoint(new Vector3(s.x, s.y, nearClipPlane));
-			if (orthographic)
-				return new Ray(near, transform.forward);
 			return new Ray(near, near - transform.position);
 		}
 	}
@@ -289,13 +267,11 @@ namespace UnityEngine
 	{
 		public virtual Rect GetScreenRect() { return new Rect(); }
 		public bool HitTest(Vector3 screenPosition) { return GetScreenRect().Contains(screenPosition); }
-		public bool HitTest(Vector3 screenPosition, Camera camera) { return HitTest(screenPosition); }
 	}
 	// A GUITexture sits at its transform's position, in screen fractions, sized by its scale and pixelInset.
 	public class GUITexture : GUIElement
 	{
 		public Texture texture;
-		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 		public Rect pixelInset;
 		public override Rect GetScreenRect()
 		{

@@ -38,7 +38,6 @@ namespace UnityEngine
 			sExits.Clear();
 			sPendingLevel = -1;
 			Time.time = 0;
-			Time.timeScale = 1f;
 			Time.frameCount = 0;
 			Input.sHeld = Input.sDown = Input.sUp = Input.sMoved = false;
 			Input.sKeysDown.Clear();
@@ -183,8 +182,7 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			Time.realtimeSinceStartup += Time.fixedDeltaTime;
 			RunStarts();
-			if (Time.timeScale > 0f)
-				Each("FixedUpdate");
+			Each("FixedUpdate");
 			foreach (KeyValuePair<GameObject, GameObject> e in sExits.ToArray())
 			{
 				sExits.Remove(e);
@@ -241,7 +239,6 @@ namespace UnityEngine
 		{
 			Collider ca = a.collider, cb = b.collider;
 			bool trigger = (ca != null && ca.isTrigger) || (cb != null && cb.isTrigger);
-			Vector3 va = a.rigidbody != null ? a.rigidbody.velocity : Vector3.zero, vb = b.rigidbody != null ? b.rigidbody.velocity : Vector3.zero;
 			if (trigger)
 			{
 				a.SendMessage("OnTriggerEnter", cb);
@@ -249,8 +246,8 @@ namespace UnityEngine
 			}
 			else
 			{
-				a.SendMessage("OnCollisionEnter", new Collision { collider = cb, relativeVelocity = vb - va });
-				b.SendMessage("OnCollisionEnter", new Collision { collider = ca, relativeVelocity = va - vb });
+				a.SendMessage("OnCollisionEnter", new Collision { collider = cb });
+				b.SendMessage("OnCollisionEnter", new Collision { collider = ca });
 				sExits.Add(new KeyValuePair<GameObject, GameObject>(a, b));
 			}
 		}
@@ -303,7 +300,6 @@ namespace UnityEngine
 				sCoroutines.Add(c);
 			return c;
 		}
-		internal static void StopCoroutines(MonoBehaviour owner) { sCoroutines.RemoveAll(c => c.mOwner == owner); }
 		static void Step(Coroutine c)
 		{
 			c.mSteppedFrame = Time.frameCount;

@@ -8,8 +8,6 @@ namespace UnityEngine
 {
 	[AttributeUsage(AttributeTargets.All)]
 	public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
 
 	public class Object
 	{
@@ -33,7 +31,6 @@ namespace UnityEngine
 		public static void Destroy(Object o) { Destroy(o, 0f); }
 		public static void Destroy(Object o, float t) { if (!IsNull(o)) Host.ScheduleDestroy(o, Time.time + t); }
 
-		public static Object Instantiate(Object original) { return Cloner.Clone(original, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Cloner.Clone(original, new KeyValuePair<Vector3, Quaternion>(position, rotation));
@@ -49,18 +46,12 @@ namespace UnityEngine
 		public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
 		public bool active { get { return mGameObject.active; } set { mGameObject.active = value; } }
 		public T GetComponent<T>() where T : class { return mGameObject.GetComponent<T>(); }
-		public Component GetComponent(Type t) { return mGameObject.GetComponent(t); }
-		public Component GetComponent(string t) { return mGameObject.GetComponent(t); }
 		public T[] GetComponentsInChildren<T>() where T : class { return mGameObject.GetComponentsInChildren<T>(); }
 		public Rigidbody rigidbody { get { return mGameObject.rigidbody; } }
 		public Renderer renderer { get { return mGameObject.renderer; } }
 		public Collider collider { get { return mGameObject.collider; } }
-		public Camera camera { get { return mGameObject.camera; } }
 		public GUIText guiText { get { return mGameObject.guiText; } }
 		public GUITexture guiTexture { get { return mGameObject.guiTexture; } }
-		public AudioSource audio { get { return mGameObject.audio; } }
-		public void SendMessage(string method) { mGameObject.SendMessage(method); }
-		public void SendMessage(string method, object value) { mGameObject.SendMessage(method, value); }
 	}
 
 	public class Behaviour : Component
@@ -74,7 +65,6 @@ namespace UnityEngine
 		[NonSerialized] internal bool mAwoken, mStarted;
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { Host.StopCoroutines(this); }
 		public static void print(object message) { Debug.Log(message); }
 	}
 
@@ -102,7 +92,6 @@ namespace UnityEngine
 		string mTag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			mName = name;
@@ -194,7 +183,6 @@ namespace UnityEngine
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
 		public void SendMessage(string method) { SendMessage(method, null); }
 		public void SendMessage(string method, object value)
@@ -236,7 +224,7 @@ namespace UnityEngine
 
 	public enum Space { World, Self }
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform mParent;
 		internal readonly List<Transform> mChildren = new List<Transform>();
@@ -258,13 +246,10 @@ namespace UnityEngine
 				rotation = r;
 			}
 		}
-		public Transform root { get { return mParent == null ? this : mParent.root; } }
 		public Transform GetChild(int i) { return mChildren[i]; }
-		public IEnumerator GetEnumerator() { return mChildren.ToArray().GetEnumerator(); }
 
 		public Vector3 lossyScale { get { return mParent == null ? mLocalScale : Vector3.Scale(mParent.lossyScale, mLocalScale); } }
 		public Vector3 localPosition { get { return mLocalPosition; } set { mLocalPosition = value; } }
-		public Quaternion localRotation { get { return mLocalRotation; } set { mLocalRotation = value; } }
 		public Vector3 localScale { get { return mLocalScale; } set { mLocalScale = value; } }
 		public Vector3 localEulerAngles { get { return mLocalRotation.eulerAngles; } set { mLocalRotation = Quaternion.Euler(value); } }
 		public Vector3 position
@@ -289,16 +274,13 @@ namespace UnityEngine
 			return new Vector3(s.x == 0 ? 0 : l.x / s.x, s.y == 0 ? 0 : l.y / s.y, s.z == 0 ? 0 : l.z / s.z);
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 TransformDirection(float x, float y, float z) { return rotation * new Vector3(x, y, z); }
 
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
 		public void LookAt(Vector3 point) { LookAt(point, Vector3.up); }
 		public void LookAt(Vector3 point, Vector3 up)
 		{
 			if (point != position)
 				rotation = Quaternion.LookRotation(point - position, up);
 		}
-		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
 		public void Rotate(Vector3 eulers, Space relativeTo)
 		{
 			Quaternion q = Quaternion.Euler(eulers);
@@ -306,20 +288,12 @@ namespace UnityEngine
 			else rotation = q * rotation;
 		}
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-		public void Rotate(float x, float y, float z, Space relativeTo) { Rotate(new Vector3(x, y, z), relativeTo); }
-		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-		public void Rotate(Vector3 axis, float angle, Space relativeTo)
-		{
-			if (relativeTo == Space.Self) mLocalRotation = mLocalRotation * Quaternion.AngleAxis(angle, axis);
-			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
 			Quaternion q = Quaternion.AngleAxis(angle, axis);
 			position = point + q * (position - point);
 			rotation = q * rotation;
 		}
-		public void Translate(Vector3 v) { Translate(v, Space.Self); }
 		public void Translate(Vector3 v, Space relativeTo) { position += relativeTo == Space.Self ? TransformDirection(v) : v; }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
 		public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
@@ -414,7 +388,7 @@ namespace UnityEngine
 				{
 					if (f.IsInitOnly || f.IsNotSerialized)
 						continue;
-					if (engine || f.IsPublic || f.IsDefined(typeof(SerializeField), false))
+					if (engine || f.IsPublic)
 						f.SetValue(dst, CopyValue(f.GetValue(src), map));
 				}
 			}

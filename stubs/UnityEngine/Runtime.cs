@@ -10,15 +10,14 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float fixedDeltaTime = 0.02f;
-		public static float timeScale = 1f;
 		public static float time { get; internal set; }
 		public static float realtimeSinceStartup { get; internal set; }
 		public static int frameCount { get; internal set; }
-		public static float deltaTime { get { return fixedDeltaTime * timeScale; } }
+		public static float deltaTime { get { return fixedDeltaTime; } }
 	}
 
-	public enum KeyCode { None = 0, Escape = 27 }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum KeyCode { Escape = 27 }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 	public struct Touch
 	{
 		public Vector2 position, deltaPosition;
@@ -124,7 +123,6 @@ namespace UnityEngine
 		public static float GetFloat(string key) { return Get(key, 0f); }
 		public static float GetFloat(string key, float fallback) { return Get(key, fallback); }
 		public static string GetString(string key) { return Get(key, ""); }
-		public static string GetString(string key, string fallback) { return Get(key, fallback); }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteAll() { Values.Clear(); File.Delete(sPath); }
 	}
@@ -132,7 +130,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Host.Output("log: " + message); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}
 
@@ -164,16 +161,10 @@ namespace UnityEngine
 		static void Keep(Rect r, string text, Texture texture) { Host.Drawn.Add(new DrawnItem { rect = r, text = text, texture = texture }); }
 
 		public static void DrawTexture(Rect r, Texture t) { Keep(r, null, t); }
-		public static void DrawTexture(Rect r, Texture t, ScaleMode mode) { Keep(r, null, t); }
-		public static void DrawTexture(Rect r, Texture t, ScaleMode mode, bool alphaBlend) { Keep(r, null, t); }
 		public static void DrawTexture(Rect r, Texture t, ScaleMode mode, bool alphaBlend, float aspect) { Keep(r, null, t); }
-		public static void Label(Rect r, string text) { Keep(r, text, null); }
 		public static void Label(Rect r, string text, GUIStyle style) { Keep(r, text, null); }
-		public static void Label(Rect r, Texture t) { Keep(r, null, t); }
 		public static bool Button(Rect r, string text) { Keep(r, text, null); return Input.sUp && r.Contains(Mouse()); }
 		public static bool Button(Rect r, string text, GUIStyle style) { return Button(r, text); }
-		public static bool Button(Rect r, Texture t) { Keep(r, null, t); return Input.sUp && r.Contains(Mouse()); }
-		public static bool Button(Rect r, Texture t, GUIStyle style) { return Button(r, t); }
 		public static float HorizontalSlider(Rect r, float value, float left, float right, GUIStyle slider, GUIStyle thumb)
 		{
 			Keep(r, null, null);
