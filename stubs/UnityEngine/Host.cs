@@ -183,15 +183,11 @@ namespace UnityEngine
 			Time.realtimeSinceStartup += Time.fixedDeltaTime;
 			RunStarts();
 			Each("FixedUpdate");
-			foreach (KeyValuePair<GameObject, GameObject> e in sExits.ToArray())
-			{
-				sExits.Remove(e);
+			KeyValuePair<GameObject, GameObject>[] exits = sExits.ToArray();
+			sExits.Clear();
+			foreach (KeyValuePair<GameObject, GameObject> e in exits)
 				if (!e.Key.mDestroyed && !e.Value.mDestroyed)
-				{
-					e.Key.SendMessage("OnCollisionExit", new Collision { collider = e.Value.collider });
-					e.Value.SendMessage("OnCollisionExit", new Collision { collider = e.Key.collider });
-				}
-			}
+					Collide("OnCollisionExit", e.Key, e.Value);
 			RunStarts();
 			Each("Update");
 			ResumeCoroutines(false);
@@ -246,10 +242,15 @@ namespace UnityEngine
 			}
 			else
 			{
-				a.SendMessage("OnCollisionEnter", new Collision { collider = cb });
-				b.SendMessage("OnCollisionEnter", new Collision { collider = ca });
+				Collide("OnCollisionEnter", a, b);
 				sExits.Add(new KeyValuePair<GameObject, GameObject>(a, b));
 			}
+		}
+		// Both objects get the collision message, each with the other's collider.
+		static void Collide(string message, GameObject a, GameObject b)
+		{
+			a.SendMessage(message, new Collision { collider = b.collider });
+			b.SendMessage(message, new Collision { collider = a.collider });
 		}
 		// The engine's report that everything has come to rest.
 		public static void AllAtRest()
