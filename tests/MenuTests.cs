@@ -99,6 +99,7 @@ public class MenuTests : Game
 		Run("frames 1");
 		Assert.Contains(Host.Drawn, d => d.text != null && d.text.EndsWith("."));
 		Assert.Equal("avatar3", avatar.texture.name);
+		Run("frames 10");
 		Assert.Equal(2, Application.loadedLevel);
 		Run("frames 60", "click Confirm", "frames 60", "click Pause", "frames 60");
 		Assert.Contains(Host.Drawn, d => d.texture != null && d.texture.name == "avatar3");

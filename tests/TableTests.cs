@@ -272,6 +272,33 @@ public class ComputerTests : TableGame
 		Assert.True(Control.playerChance);
 		Assert.True(Commands.Find("User_stick").GetComponent<UserControl>().enabled);
 	}
+
+	// With balls 1 to 7 gone before the groups, the last resort skips the 8.
+	[Fact]
+	public void TheComputersLastResortNeverAimsAtTheEight()
+	{
+		StartTable(1);
+		Confirm();
+		Shoot();
+		Run("contact whiteball 9", "contact 9 Cushion3", "contact 10 Cushion1", "contact 11 Cushion2", "contact 12 Cushion4");
+		for (int i = 1; i <= 7; i++)
+			Ball(i.ToString()).SetActive(false);
+		Settle();
+		Run("frames 400");
+		Assert.Equal("9", Ball("whiteball").GetComponent<AI>().selectedObject);
+	}
+
+	// Aiming twice the same way turns the stick the same way.
+	[Fact]
+	public void TheStickIsAimedAlikeWhateverItsLastAim()
+	{
+		StartTable(1);
+		AI ai = Ball("whiteball").GetComponent<AI>();
+		ai.SetStickDirection(Vector3.right);
+		Vector3 first = ai.AIStick.forward;
+		ai.SetStickDirection(Vector3.right);
+		Assert.Equal(0f, Vector3.Angle(first, ai.AIStick.forward), 1);
+	}
 }
 
 public class PanelTests : TableGame

@@ -55,15 +55,14 @@ public class AI : MonoBehaviour {
 			playai=false;
 			rigidbody.constraints=RigidbodyConstraints.None;//to make ball movable, we have to set to none
 			// Resets the distances from the previous turn. A zero here means the ball has no
-			// straight line. Indices 0..13 assume distanceg has at least 14 slots and allballs at
-			// least 15.
-			for (int i=0;i<=13;i++) distanceg [i]=0;
+			// straight line. Indices 0..14 assume distanceg and allballs have at least 15 slots.
+			for (int i=0;i<=14;i++) distanceg [i]=0;
 			shot=false;	
 			// The straight shot needs difficulty 2 or more. It fires two rays from opposite sides
 			// of the cue ball toward each ball, and both must reach a Hole. That means the full
 			// ball width has a free lane through the object ball into a pocket.
 			if(difficulty>=2){
-				for (int i=0;i<=13;i++) {
+				for (int i=0;i<=14;i++) {
 					if(gamec.allballs[i].active && gamec.allballs[i].name!="8"){
 						Vector3 dir =(gamec.allballs[i].transform.position-transform.position).normalized;
 						Vector3 ball2Cue =(transform.position+Vector3.up*sideXpos-transform.position).normalized;
@@ -231,15 +230,13 @@ public class AI : MonoBehaviour {
 					if(GotMinAngle==false ) {
 						float threesixty=180;
 						for (int i=0;i<=14;i++){
-							if (gamec.allballs[i].active==true ) {
+							if (gamec.allballs[i].active==true && gamec.allballs[i].name!="8") {
 								for (int j=0;j<=Holes.Length-1;j++) {
 									Vector3 dirB = (gamec.allballs[i].transform.position - Holes[j].position).normalized;
 									Vector3 posOff = gamec.allballs[i].transform.position + dirB * diameter;
-									// This loop condition stops at the first inactive ball or the
-									// 8, instead of skipping it, so balls after that index are
-									// never tried as the first contact.
-									for(int k=0;k<=14 && gamec.allballs[k].active==true && gamec.allballs[k].name!="8";k++){
-										if(k!=i){
+									// Inactive balls and the 8 are skipped as the first contact.
+									for(int k=0;k<=14;k++){
+										if(k!=i && gamec.allballs[k].active==true && gamec.allballs[k].name!="8"){
 											float angle = Mathf.Asin(diameter/(gamec.allballs[k].transform.position-transform.position).magnitude);
 											float angle2u=criticalAngle-angle*57.29578f;
 											Vector3 dirforblock=(posOff-gamec.allballs[k].transform.position).normalized;
@@ -282,7 +279,7 @@ public class AI : MonoBehaviour {
 																		if(!Physics.Raycast(pos2,direction2, out ball2Checks2,(gamec.allballs[k].transform.position+-direction1*diameter-transform.position).magnitude)){
 																			doublecut=true;
 																			reflactionShot=false;  //this is to prevent from execution reflaction or else
-																			stickdir=direction2;
+																			stickdir=dirforblock2;
 																			Vector3 direc= (Holes[j].position - gamec.allballs[k].transform.position).normalized;
 																			// Three chained stages, hole back to i, i back to k,
 																			// k back to the cue. Each divides by cos of the
@@ -468,11 +465,11 @@ public class AI : MonoBehaviour {
 						}
 					}
 				}
-				// Last resort: aims straight at the first active ball with no lane check. On
-				// difficulty 2 and below, the stroke is capped at 20.
+				// Last resort: aims straight at the first active ball other than the 8, with no lane
+				// check. On difficulty 2 and below, the stroke is capped at 20.
 				if(delayFlag==false && difficulty>=1){
 					for(int i=0; i<=14; i++){
-						if(gamec.allballs[i].active==true){
+						if(gamec.allballs[i].active==true && gamec.allballs[i].name!="8"){
 							AIEmpty.position=transform.position;
 							Vector3 dir4 =(gamec.allballs[i].transform.position-transform.position).normalized;
 							Vector3 ccross = Vector3.Cross(dir4,AIEmpty.up).normalized;
@@ -640,9 +637,8 @@ public class AI : MonoBehaviour {
 							for (int j=0;j<=Holes.Length-1;j++) {
 								Vector3 dirB = (AiBall[i].position - Holes[j].position).normalized;
 								Vector3 posOff = AiBall[i].position + dirB * diameter;
-								// As in the unassigned branch, the scan of k stops at the first
-								// inactive ball.
-								for(int k=0;k<=AiBall.Length-2 && AIBall[k].active==true;k++){
+								// As in the unassigned branch, inactive balls are skipped as k.
+								for(int k=0;k<=AiBall.Length-2;k++) if(AIBall[k].active==true){
 									
 									//check for ball i which I can shoot from any accessible angle
 									float angle = Mathf.Asin(diameter/(AiBall[k].position-transform.position).magnitude);
@@ -680,7 +676,7 @@ public class AI : MonoBehaviour {
 																if(!Physics.Raycast(pos2,direction2, out ball2Checks2,(AiBall[k].position+-direction1*diameter-transform.position).magnitude)){
 																	doublecut=true;
 																	reflactionShot=false;  //this is to prevent from execution reflaction or else code will flood
-																	stickdir=direction2;
+																	stickdir=dirforblock2;
 																	Vector3 direc= (Holes[j].position - AiBall[k].position).normalized;
 																	force=(int)SetSpeed(Holes[j].position,AiBall[i].position,direc,1);
 																	holeSelected=Holes[j];
@@ -931,6 +927,7 @@ public class AI : MonoBehaviour {
 	/// </summary>
 	public  void  SetStickDirection (Vector3  StickDir ){
 		AIStick.position=transform.position;
+		AIStick.eulerAngles=new Vector3(0,AIStick.eulerAngles.y,AIStick.eulerAngles.z);
 		// tPoint is one unit behind the cue ball, opposite the shot, which is where the stick
 		// should point from.
 		Vector3 tPoint=transform.position+-StickDir*1;

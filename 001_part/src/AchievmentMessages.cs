@@ -26,7 +26,7 @@ public class AchievmentMessages : MonoBehaviour
 	/// Screen size is read here and turned into scale factors in Start, so layout rects are in a
 	/// 768x576 design space.
 	/// </summary>
-	public AchievmentMessages()
+	public virtual void Awake()
 	{
 		width=Screen.width;
 		height=Screen.height;
@@ -36,9 +36,7 @@ public class AchievmentMessages : MonoBehaviour
 	{
 		width=width/768.0f;
 		height=height/576.0f;
-		// Integer division: screens narrower than 480 pixels give a factor of zero, and 480 to 959
-		// leave the font unchanged.
-		style.fontSize=style.fontSize*(Screen.width/480);
+		style.fontSize=(int)(style.fontSize*(Screen.width/480.0f));
 		
 	}
 

@@ -23,11 +23,12 @@ public class AnimatedMessage : MonoBehaviour
 		width=Screen.width/1024.0f;
 		height=Screen.height/768.0f;
 	}
+	public virtual void Update ()
+	{
+		StartCoroutine_Auto(MoveMaessage());
+	}
 	public virtual void OnGUI ()
 	{
-		// A new coroutine starts on every OnGUI call, which runs several times per frame, so each
-		// one moves the rect a step.
-		StartCoroutine_Auto(MoveMaessage());
 		Rect _rect=GetRect();
 		
 		GUI.DrawTexture(_rect,messageImage);

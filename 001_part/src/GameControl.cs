@@ -708,7 +708,7 @@ public class GameControl : MonoBehaviour
 									
 									
 									
-									ai.stickdir = (stickplace -allballs[i].transform.position).normalized;
+									ai.stickdir = (stickplace -ai.AiBall[i].position).normalized;
 									parallel2 = Vector3.Cross(ai.stickdir,ai.AIEmpty.up).normalized;
 									startLightRay3 = ai.AiBall[i].position +( parallel2 * ai.diameter /2);
 									startLightRay4 = ai.AiBall[i].position +( -parallel2 * ai.diameter /2);
@@ -820,14 +820,13 @@ public class GameControl : MonoBehaviour
 		}
 		else {
 			
-			// Groups are open, so any ball but the eight ball (index 7) is a candidate. The loop
-			// stops at 13 and never tries index 14.
-			float[,] dist = new float[14,6];
+			// Groups are open, so any ball but the eight ball (index 7) is a candidate.
+			float[,] dist = new float[15,6];
 			float minDist = 100;
 			int minBall = 0,minHole=0;
 			bool stickPlacable = false,lineRayOnBall = false;
 		
-			for (int i=0; i < 14 ; i++) {
+			for (int i=0; i < 15 ; i++) {
 				if( allballs[i].active && i!= 7)
 				{
 					for (int ball =0; ball < 6; ball++) {
@@ -950,10 +949,8 @@ public class GameControl : MonoBehaviour
 											ai.stickdir = -stickdir;
 											ai.force = (int)ai.SetSpeed(ai.Holes[ball].position, allballs[15].transform.position, ai.stickdir, 4);
 											ai.holeSelected = ai.Holes[ball];
-											// i = 7 stops the outer loop, because i++ then gives
-											// 8, which fails only if... 8 < 14 still holds, so
-											// scanning continues with the later balls.
-											i = 7;
+											// i = 15 stops the outer loop.
+											i = 15;
 											ball = 6;
 										}
 									}
@@ -1847,9 +1844,9 @@ public class GameControl : MonoBehaviour
 		{
 			if( i == 1)
 				 parallel = Vector3.Cross(Vector3.up,globalVector).normalized;
-			if( i == 2)
+			else if( i == 2)
 				 parallel = Vector3.Cross(globalVector,Vector3.up).normalized;
-			if( i == 3)
+			else if( i == 3)
 				 parallel = Vector3.Cross(-globalVector,Vector3.up).normalized;
 			else
 				 parallel = Vector3.Cross(-Vector3.up,globalVector).normalized;

@@ -155,7 +155,7 @@ public class MultiPlayerBallFixPos : MonoBehaviour {
 			if(multiPlayerControl.breakShot && multiPlayerControl.myChance){				
 				senderreceiver.onBreakBallsPotted += 1;
 				if(senderreceiver.onBreakBallsPotted == 1 ){
-	            	if(gameObject.tag != "8ball" && gameObject.tag != "Wball")
+	            	if(gameObject.tag != "8Ball" && gameObject.tag != "Wball")
 	           			senderreceiver.onBreakBallName = int.Parse(gameObject.name);
 
 				}

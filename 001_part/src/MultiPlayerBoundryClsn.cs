@@ -26,7 +26,7 @@ public class MultiPlayerBoundryClsn : MonoBehaviour {
 			
 		// Sound plays only from the faster of the two balls, so each ball-on-ball hit is heard
 		// once, with volume scaling as speed × 0.04 × the saved game volume.
-		if (other.collider.gameObject.tag == "ball" || other.collider.gameObject.tag == "AIBall" || other.collider.gameObject.tag == "Wball") { //and if the ball collided with any of other balls and stripe and solid, play ballcollis
+		if (other.collider.gameObject.tag == "ball" || other.collider.gameObject.tag == "AIBall" || other.collider.gameObject.tag == "Wball" || other.collider.gameObject.tag == "8Ball") { //and if the ball collided with any of other balls and stripe and solid, play ballcollis
 			if(rigidbody.velocity.magnitude > other.collider.gameObject.rigidbody.velocity.magnitude){
 			AudioSource.PlayClipAtPoint(ballCollisionClip, transform.position, rigidbody.velocity.magnitude * 4 / 100 * clipVolume ); // play ball collision sound
 				}

@@ -39,7 +39,7 @@ public class MultiPlayerControl : MonoBehaviour {
 	public GUIStyle style;
 
 	/// <summary>
-	/// Screen size is captured here and turned into scale factors in Start against a 768×576
+	/// Screen size is captured in Awake and turned into scale factors in Start against a 768×576
 	/// layout, e.g. a 1536-wide screen gives width 2.
 	/// </summary>
 	public MultiPlayerControl(){
@@ -48,10 +48,6 @@ public class MultiPlayerControl : MonoBehaviour {
 		HsBreak = new int[15];
 		scratchShowMaxFrames = 180;
 		foulShowMaxFrames = 180;
-
-		width = Screen.width ;
-		height = Screen.height;
-		msgCurrentPosition = Screen.width;
 		msgTargetPosition = 138;
 	}
 
@@ -63,6 +59,9 @@ public class MultiPlayerControl : MonoBehaviour {
 		}
 
 	public virtual void Awake(){
+		width = Screen.width ;
+		height = Screen.height;
+		msgCurrentPosition = Screen.width;
 	}
 
 	/// <summary>
@@ -123,8 +122,8 @@ public class MultiPlayerControl : MonoBehaviour {
 		PlayerPrefs.SetFloat ("vly",0);
 		PlayerPrefs.SetFloat ("vlz",0);
 		PlayerPrefs.SetFloat ("angx",0);
-		PlayerPrefs.SetFloat ("angx",0);
-		PlayerPrefs.SetFloat ("angx",0);
+		PlayerPrefs.SetFloat ("angy",0);
+		PlayerPrefs.SetFloat ("angz",0);
 		PlayerPrefs.SetInt ("chance", 0);
 		PlayerPrefs.SetInt ("myScore", 0);
 		PlayerPrefs.SetInt ("othScore", 0);
@@ -345,10 +344,13 @@ public class MultiPlayerControl : MonoBehaviour {
 	}
 
 	public virtual void BallPanelToRemove(string panelName){
-		UnPauseItems setValues = GameObject.Find (panelName).GetComponent ("UnPauseItems") as UnPauseItems;
-		setValues.ChangeDestRect ();
-		setValues.toRemove = true;
-		setValues.eventTime = (int)Time.time;
+		GameObject go = GameObject.Find (panelName);
+		if (go) {
+			UnPauseItems setValues = go.GetComponent ("UnPauseItems") as UnPauseItems;
+			setValues.ChangeDestRect ();
+			setValues.toRemove = true;
+			setValues.eventTime = (int)Time.time;
+		}
 	}
 
 	/// <summary>

@@ -25,7 +25,7 @@ public class SinglePlayerUIHandler : MonoBehaviour
 	float width=0;
 	float height=0;
 	public AudioClip buttonClick;
-	public SinglePlayerUIHandler()
+	public virtual void Awake()
 	{
 		width=Screen.width;
 		height=Screen.height;

@@ -8,18 +8,16 @@ using System.Net.Sockets;
 public class TempScene : MonoBehaviour {
 	
 	public Texture loadImage;
-	private int startTime;
+	private float startTime;
 	
 	public TempScene() {
 	}
 	
 	public virtual void Start () {
-		startTime = ((int)(Time.time));
+		startTime = Time.time;
 	}
 	
 	public virtual void Update () {
-		// startTime is truncated to whole seconds, so the 0.2 second wait can already be over on
-		// the first frame.
 		if(((Time.time - startTime) >= 0.2f)) {
 			Application.LoadLevel(PlayerPrefs.GetInt("LevelToLoad"));
 		}

@@ -21,7 +21,7 @@ public class Testscript : MonoBehaviour
         // The cars move and the stadium camera stays on only while the overhead camera is off.
         if (!topCamera.enabled)
         {
-            if (Time.time % 5 == 0)
+            if (Time.time % 5 < Time.deltaTime)
             {
                 // The integer Range excludes its maximum, so car1 gets 100 to 149 and car2 gets 80
                 // to 149.

@@ -14,7 +14,7 @@ public class TuTorial : MonoBehaviour
 	float width=0;
 	float height=0;
 	public GameObject loadAnother;
-	public TuTorial()
+	public virtual void Awake()
 	{
 		width=Screen.width;
 		height=Screen.height;

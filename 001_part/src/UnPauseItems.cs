@@ -148,8 +148,8 @@ public class UnPauseItems : MonoBehaviour
 					rotationAngle+=5*Time.deltaTime;
 					if(item[i].itemName=="Loop")
 					{
-						// RotateAroundPivot changes GUI.matrix for everything drawn after it in
-						// this OnGUI call, not just this item.
+						// RotateAroundPivot changes GUI.matrix until it is restored once this
+						// item and its children are drawn.
 						GUIUtility.RotateAroundPivot(item[i].rotationDirection*rotationAngleLoop,new Vector2(buttonRect.x+buttonRect.width/2,buttonRect.y+buttonRect.height/2));
 						rotationAngleLoop+=150*Time.deltaTime;
 					}
@@ -181,6 +181,7 @@ public class UnPauseItems : MonoBehaviour
 													else
 													ShowFullAds();
 													
+													if(eventHandler)
 													eventHandler.UIHandler(item[i].itemName);
 											
 											
@@ -194,6 +195,7 @@ public class UnPauseItems : MonoBehaviour
 								{
 									// SwitchCamera acts at once, leaves the panel up and skips the
 									// one-second guard.
+									if(eventHandler)
 									eventHandler.UIHandler(item[i].itemName);
 								}
 								
@@ -207,7 +209,6 @@ public class UnPauseItems : MonoBehaviour
 				}
 				if(item[i].type==2)
 				{
-					StartCoroutine_Auto(MoveMaessage(item[i]));
 					// Type 2 items are slide-through banners; they are destroyed once parked just
 					// off the left edge.
 					if(item[i].rect.x==-item[i].destRect.width)
@@ -228,6 +229,7 @@ public class UnPauseItems : MonoBehaviour
 				GUI.DrawTexture(buttonRect,item[i].imageToDraw);
 				if(item[i]._arrGUIChildItems.Length>0)
 				HandleChild(item[i]);
+				GUI.matrix=matrixBackup;
 
 			}
 		}
@@ -241,6 +243,9 @@ public class UnPauseItems : MonoBehaviour
 
 	public virtual void Update ()
 	{
+		for(int i=0;i<item.Length;i++)
+			if(item[i].normalImage!=null && item[i].type==2)
+				StartCoroutine_Auto(MoveMaessage(item[i]));
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{
 						// Back key acts once per panel: _ScreenType becomes NONE afterwards, so

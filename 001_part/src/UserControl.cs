@@ -298,7 +298,7 @@ public class UserControl : MonoBehaviour
 							PlayerPrefs.SetString("Tout","Tutorial_Off");
 						}
 					}
-					else if (Vector2.Distance(new Vector2(Input.mousePosition.x, height - Input.mousePosition.y), centerPoint) < (whiteTwidth / 2) * width / 1024)
+					else if (Vector2.Distance(new Vector2(Input.mousePosition.x, height - Input.mousePosition.y), centerPoint) < (whiteTwidth / 2))
 					{
 						stickSpinflag = true;
 					}
@@ -312,7 +312,7 @@ public class UserControl : MonoBehaviour
 				}
 				else if(!boundry.Contains(Input.mousePosition))
 				{
-					if ((Application.platform == RuntimePlatform.IPhonePlayer && Input.GetTouch(0).phase == TouchPhase.Moved && Input.touchCount == 1 )
+					if ((Application.platform == RuntimePlatform.IPhonePlayer && Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Moved )
 					    || Application.platform != RuntimePlatform.IPhonePlayer)
 					{
 						var h = 0f;
