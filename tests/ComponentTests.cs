@@ -19,23 +19,36 @@ public class ComponentTests : Game
 		Assert.Equal(0.75f, camera.rect.height, 3);
 	}
 
-	[Fact]
-	public void TheSliderTabFollowsADragAndStoresItsValue()
+	static SliderManager Slider(string name)
 	{
-		SliderManager slider = Attach<SliderManager>("Slider");
-		slider._sliderBG = Scenes.Image(null, "SliderBG", 0.5f, 0.5f, 0.6f, 0.05f);
-		slider._sliderTab = Scenes.Image(null, "SliderTab", 0.5f, 0.5f, 0.02f, 0.05f);
-		slider._filledBar = Scenes.Image(null, "Filled", 0.5f, 0.5f, 0f, 0.05f);
+		SliderManager slider = Attach<SliderManager>(name);
+		slider._sliderBG = Scenes.Image(null, name + "BG", 0.5f, 0.5f, 0.6f, 0.05f);
+		slider._sliderTab = Scenes.Image(null, name + "Tab", 0.5f, 0.5f, 0.02f, 0.05f);
+		slider._filledBar = Scenes.Image(null, name + "Filled", 0.5f, 0.5f, 0f, 0.05f);
 		slider._tabMinimumPosition = 0.2f;
 		slider._tabMaximumPosition = 0.8f;
 		slider._key = "Sensitivity";
+		return slider;
+	}
+
+	[Fact]
+	public void TheSliderTabFollowsADragAndStoresItsValue()
+	{
+		SliderManager slider = Slider("Slider");
 		Run("frames 1");
-		Assert.Equal(0.78f, slider._sliderTab.transform.position.x, 3);
+		// The first value, 0.78 of the tab's range 0.2 to 0.8.
+		Assert.Equal(0.668f, slider._sliderTab.transform.position.x, 3);
 		Run("down 512 384", "drag 1000 384");
 		Assert.Equal(0.8f, slider._sliderTab.transform.position.x, 3);
-		// Released at 0.65 of the screen, the tab's range 0.2 to 0.8 stores 0.75.
-		Run("drag 665.6 384", "up +0 +0");
+		// Released at 0.65 of the screen, the tab's range 0.2 to 0.8 stores 0.75, and the tab stays there.
+		Run("drag 665.6 384", "up +0 +0", "frames 1");
 		Assert.Equal(0.75f, PlayerPrefs.GetFloat("Sensitivity"), 3);
+		Assert.Equal(0.65f, slider._sliderTab.transform.position.x, 3);
+		// A slider started again keeps the stored value.
+		SliderManager again = Slider("Again");
+		Run("frames 1");
+		Assert.Equal(0.75f, PlayerPrefs.GetFloat("Sensitivity"), 3);
+		Assert.Equal(0.65f, again._sliderTab.transform.position.x, 3);
 	}
 
 	[Fact]

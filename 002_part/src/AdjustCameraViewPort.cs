@@ -43,8 +43,8 @@ public class AdjustCameraViewPort : MonoBehaviour {
 		mOriginalViewRect = mCamera.rect;
 
 		//store the screen height and width.
-		mCurScreenHeight = Screen.width;
-		mCurScreenWidth = Screen.height;
+		mCurScreenHeight = Screen.height;
+		mCurScreenWidth = Screen.width;
 
 		// The first resize runs only after the current frame ends, not inside Start.
 		StartCoroutine (Delay ());

@@ -27,8 +27,8 @@ public class InitialScreen : GUIItemsManager
 			{
 				_star_1_text.text = "Clear In " + _stage_levels[i]._shotsFor1Star.ToString() + " Shots";
 				_star_2_text.text = "Clear In " + (_stage_levels[i]._shotsFor1Star - 1).ToString() + " Shots";
-				// The singular "Shot" is picked when _shotsFor3Star is 1 or less.
-				if (_stage_levels[i]._shotsFor3Star > 1)
+				// The singular "Shot" is picked when the count shown is 1 or less.
+				if (_stage_levels[i]._shotsFor2Star - 1 > 1)
 					_star_3_text.text = "Clear In " + (_stage_levels[i]._shotsFor2Star - 1).ToString() + " Shots";
 				else
 					_star_3_text.text = "Clear In " + (_stage_levels[i]._shotsFor2Star - 1).ToString() + " Shot";

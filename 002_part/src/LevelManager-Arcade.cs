@@ -77,6 +77,7 @@ public class LevelManager : MonoBehaviour
 	/// </summary>
 	public void Init (int level) {
 		_sinkCount = 0;
+		FinishedInShots = 0;
 		m_currentLevel = level;
 		if(m_loadedBalls!=null)
 			Destroy(m_loadedBalls);
@@ -101,8 +102,7 @@ public class LevelManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Called once per shot; FinishedInShots is never reset in Init, so it keeps counting across
-	/// levels in the same scene.
+	/// Called once per shot; Init resets FinishedInShots for each level.
 	/// </summary>
 	public void SetCueLeft()
 	{

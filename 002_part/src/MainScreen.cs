@@ -77,8 +77,8 @@ public class MainScreen : GUIItemsManager
 		PlayerPrefs.SetFloat("vly",0);
 		PlayerPrefs.SetFloat("vlz",0);
 		PlayerPrefs.SetFloat("angx",0);
-		PlayerPrefs.SetFloat("angx",0);
-		PlayerPrefs.SetFloat("angx",0);
+		PlayerPrefs.SetFloat("angy",0);
+		PlayerPrefs.SetFloat("angz",0);
 		PlayerPrefs.SetInt("chance",0);
 		PlayerPrefs.SetInt("myScore",0);
 		PlayerPrefs.SetInt("othScore",0);

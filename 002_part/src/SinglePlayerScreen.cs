@@ -158,11 +158,13 @@ public class SinglePlayerScreen : GUIItemsManager
 		
 		if(miDefaultChar == _Charecters.Length)
 		{
+			_ArrowButton[0].gameObject.SetActive(true);
 			_ArrowButton[1].gameObject.SetActive(false);	
 		}
 		else if( miDefaultChar == 1)
 		{
 			_ArrowButton[0].gameObject.SetActive(false);
+			_ArrowButton[1].gameObject.SetActive(true);
 		}
 		else
 		{

@@ -18,14 +18,13 @@ public class SliderManager : MonoBehaviour
 			PlayerPrefs.SetFloat(_key,0.78f);
 			PlayerPrefs.SetInt("Load_xTime",1);
 		}
-		PlayerPrefs.SetFloat(_key,0.78f);
-		SetWidth(PlayerPrefs.GetFloat(_key));
+		SetWidth(_tabMinimumPosition+PlayerPrefs.GetFloat(_key)*(_tabMaximumPosition-_tabMinimumPosition));
 	}
 	
 	// Update is called once per frame
 	void Update ()
     {
-		Mathf.Clamp(_sliderTab.transform.position.x,_tabMinimumPosition,_tabMaximumPosition);
+		_sliderTab.transform.position = new Vector3(Mathf.Clamp(_sliderTab.transform.position.x,_tabMinimumPosition,_tabMaximumPosition),_sliderTab.transform.position.y,_sliderTab.transform.position.z);
 		
 		if(_enableFilling == false && Input.GetMouseButtonDown(0))
 		{
@@ -48,7 +47,7 @@ public class SliderManager : MonoBehaviour
 		}
 		else
 		{
-			_sliderTab.transform.position = new Vector3(PlayerPrefs.GetFloat(_key),_sliderTab.transform.position.y,_sliderTab.transform.position.z);
+			_sliderTab.transform.position = new Vector3(_tabMinimumPosition+PlayerPrefs.GetFloat(_key)*(_tabMaximumPosition-_tabMinimumPosition),_sliderTab.transform.position.y,_sliderTab.transform.position.z);
 		}
        
     }

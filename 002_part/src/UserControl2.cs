@@ -142,6 +142,7 @@ public class UserControl2 : MonoBehaviour
 			testBall.renderer.enabled=true;
 			mainLineRenderer.enabled = true;
 			secondLineRenderer.enabled = true;
+			mbShowLines = true;
 		}
 		
 		
@@ -439,7 +440,7 @@ public class UserControl2 : MonoBehaviour
 							}
 						}
 					}
-					else if(Vector2.Distance(new Vector2(Input.mousePosition.x,height-Input.mousePosition.y),centerPoint)<whiteTwidth/2 * width / 1024)
+					else if(Vector2.Distance(new Vector2(Input.mousePosition.x,height-Input.mousePosition.y),centerPoint)<whiteTwidth/2)
 					{
 						stickSpinflag=true;
 					}
@@ -471,7 +472,7 @@ public class UserControl2 : MonoBehaviour
 						else
 							mouseX = Input.GetAxis("Mouse X") / 2;
 
-						if(Application.platform != RuntimePlatform.IPhonePlayer ? true : Input.GetTouch(0).phase == TouchPhase.Moved && Input.touchCount == 1)
+						if(Application.platform != RuntimePlatform.IPhonePlayer ? true : Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Moved)
 						{
 							if(stickMoveflag==true)
 							{
