@@ -1,14 +1,14 @@
 using System;
-using UnityScript.Lang;
+using UnityEngine;
 
 /// <summary>
 /// Keeps one ball's shadow, height and spin in line each frame, and on pocketing updates the
 /// GameControl scores, win flags and achievements before parking the ball out of play.
 /// </summary>
 [Serializable]
-public class ball_fixposscript : UnityEngine.MonoBehaviour
+public class ball_fixposscript : MonoBehaviour
 {
-	public UnityEngine.Transform gamecontrol;
+	public Transform gamecontrol;
 
 	public GameControl gamec;
 
@@ -20,27 +20,27 @@ public class ball_fixposscript : UnityEngine.MonoBehaviour
 
 	public bool playerwin;
 
-	private UnityEngine.Vector3 storeVelocity;
+	private Vector3 storeVelocity;
 
-	private UnityEngine.Vector3 angularVelocity;
+	private Vector3 angularVelocity;
 
-	private System.Boolean velocitystored;
+	private bool velocitystored;
 
-	private System.Boolean velocityssign;
+	private bool velocityssign;
 
-	public UnityEngine.AudioClip ballinHoleClip;
+	public AudioClip ballinHoleClip;
 
-	private UnityEngine.Transform userCamera;
+	private Transform userCamera;
 
 	private bool playClip;
 
-	public UnityEngine.Transform shadowPlane;
+	public Transform shadowPlane;
 
-	public UnityEngine.MeshCollider meshColliderWood;
+	public MeshCollider meshColliderWood;
 
-	public UnityEngine.MeshCollider meshColliderBase;
+	public MeshCollider meshColliderBase;
 
-	public UnityEngine.GameObject ball8;
+	public GameObject ball8;
 
 	public int firstcollisonName;
 
@@ -50,19 +50,18 @@ public class ball_fixposscript : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
-		userCamera = (UnityEngine.GameObject.Find("userCamera") as UnityEngine.GameObject).transform;
+		userCamera = GameObject.Find("userCamera").transform;
 	}
 
 	public virtual void Update()
 	{
 		// The shadow follows the ball in x and z but sits a fixed 0.48 below it.
 		shadowPlane.position = transform.position;
-		UnityEngine.Vector3 velocity = default(UnityEngine.Vector3);
-		shadowPlane.position = new UnityEngine.Vector3(shadowPlane.position.x, transform.position.y - 0.48f, shadowPlane.position.z);
-		shadowPlane.position = new UnityEngine.Vector3(transform.position.x, shadowPlane.position.y, shadowPlane.position.z);
+		shadowPlane.position = new Vector3(shadowPlane.position.x, transform.position.y - 0.48f, shadowPlane.position.z);
+		shadowPlane.position = new Vector3(transform.position.x, shadowPlane.position.y, shadowPlane.position.z);
 		// A hidden ball also hides its shadow, so a ball made invisible after a white-ball pocket
 		// leaves no shadow on the cloth.
-		if (((UnityEngine.Component)this).renderer.enabled)
+		if (renderer.enabled)
 		{
 			shadowPlane.active = true;
 		}
@@ -74,33 +73,31 @@ public class ball_fixposscript : UnityEngine.MonoBehaviour
 		// cloth so it cannot hop off the table.
 		if (!(transform.position.y <= -0.4905274f))
 		{
-			transform.position = new UnityEngine.Vector3(transform.position.x, -0.4905274f, transform.position.z);
+			transform.position = new Vector3(transform.position.x, -0.4905274f, transform.position.z);
 		}
 		// Speeds of 0.8 or less count as at rest, so slow rolling balls stop at once instead of
 		// creeping; kinematic balls are left alone.
 		if (!(rigidbody.velocity.magnitude > 0.8f) && !rigidbody.isKinematic)
 		{
-			rigidbody.angularVelocity = UnityEngine.Vector3.zero;
-			rigidbody.velocity = UnityEngine.Vector3.zero;
+			rigidbody.angularVelocity = Vector3.zero;
+			rigidbody.velocity = Vector3.zero;
 		}
 		// Once below y = -1 the ball is given a downward speed of 1 a single time, guarded by
 		// playClip so it is not reapplied each frame.
 		if (!(transform.position.y >= -1) && !playClip)
 		{
-			velocity = new UnityEngine.Vector3(rigidbody.velocity.x, -1, rigidbody.velocity.z);
-			rigidbody.velocity = velocity;
+			rigidbody.velocity = new Vector3(rigidbody.velocity.x, -1, rigidbody.velocity.z);
 			playClip = true;
 		}
 		// Spin is re-aimed to the axis perpendicular to travel, keeping its size, so the ball
 		// appears to roll forward rather than skid.
 		if (rigidbody && !rigidbody.isKinematic)
 		{
-			velocity = UnityEngine.Vector3.Cross(UnityEngine.Vector3.up, rigidbody.velocity.normalized);
-			rigidbody.angularVelocity = velocity * rigidbody.angularVelocity.magnitude;
+			rigidbody.angularVelocity = Vector3.Cross(Vector3.up, rigidbody.velocity.normalized) * rigidbody.angularVelocity.magnitude;
 		}
 	}
 
-	public virtual void OnCollisionEnter(UnityEngine.Collision collision)
+	public virtual void OnCollisionEnter(Collision collision)
 	{
 		// Pipe pieces push the ball out along the pipe's backward direction at speed 3.
 		if (collision.collider.gameObject.tag == "PipeBase")
@@ -114,14 +111,14 @@ public class ball_fixposscript : UnityEngine.MonoBehaviour
 		{
 			// Object balls are named by their number; every int.Parse below throws if a ball's
 			// name is not a plain number.
-			if ((gameObject as UnityEngine.Object).name != "whiteball")
+			if (gameObject.name != "whiteball")
 			{
 				// Counts balls potted on the player's break: the first gives achievement 5 and
 				// sets divide, a second clears divide, a third gives achievement 6.
 				if (gamec.playerChance && gamec.breakshot)
 				{
 					gamec.onBreakballsPotted += 1;
-					gamec.onBreakBallPotted = System.Int32.Parse((gameObject as UnityEngine.Object).name);
+					gamec.onBreakBallPotted = int.Parse(gameObject.name);
 					if (gamec.onBreakballsPotted == 1)
 					{
 						gamec.divide = true;
@@ -139,15 +136,15 @@ public class ball_fixposscript : UnityEngine.MonoBehaviour
 				}
 				// Before groups are assigned, the number of a potted 1-7 or 9-15 ball is recorded
 				// in nonBreakBallPotted so group assignment can use it.
-				if (gamec.aiChance && !gamec.numberingDone && !gamec.breakshot && !gamec.groupAsigned && System.Int32.Parse((gameObject as UnityEngine.Object).name) >= 1 && System.Int32.Parse((gameObject as UnityEngine.Object).name) <= 7)
+				if (gamec.aiChance && !gamec.numberingDone && !gamec.breakshot && !gamec.groupAsigned && int.Parse(gameObject.name) >= 1 && int.Parse(gameObject.name) <= 7)
 				{
-					gamec.nonBreakBallPotted = System.Int32.Parse((gameObject as UnityEngine.Object).name);
+					gamec.nonBreakBallPotted = int.Parse(gameObject.name);
 				}
-				else if (gamec.aiChance && !gamec.numberingDone && !gamec.breakshot && !gamec.groupAsigned && System.Int32.Parse((gameObject as UnityEngine.Object).name) >= 9 && System.Int32.Parse((gameObject as UnityEngine.Object).name) <= 15)
+				else if (gamec.aiChance && !gamec.numberingDone && !gamec.breakshot && !gamec.groupAsigned && int.Parse(gameObject.name) >= 9 && int.Parse(gameObject.name) <= 15)
 				{
-					gamec.nonBreakBallPotted = System.Int32.Parse((gameObject as UnityEngine.Object).name);
+					gamec.nonBreakBallPotted = int.Parse(gameObject.name);
 				}
-				else if (gamec.playerChance && !gamec.numberingDone && !gamec.breakshot && !gamec.groupAsigned && System.Int32.Parse((gameObject as UnityEngine.Object).name) >= 1 && System.Int32.Parse((gameObject as UnityEngine.Object).name) <= 7)
+				else if (gamec.playerChance && !gamec.numberingDone && !gamec.breakshot && !gamec.groupAsigned && int.Parse(gameObject.name) >= 1 && int.Parse(gameObject.name) <= 7)
 				{
 					// breakshot is false in this branch by its own condition, so this inner block
 					// does not run here.
@@ -159,9 +156,9 @@ public class ball_fixposscript : UnityEngine.MonoBehaviour
 							gamec.AcheivementDispaly(5);
 						}
 					}
-					gamec.nonBreakBallPotted = System.Int32.Parse((gameObject as UnityEngine.Object).name);
+					gamec.nonBreakBallPotted = int.Parse(gameObject.name);
 				}
-				else if (gamec.playerChance && !gamec.numberingDone && !gamec.breakshot && !gamec.groupAsigned && System.Int32.Parse((gameObject as UnityEngine.Object).name) >= 9 && System.Int32.Parse((gameObject as UnityEngine.Object).name) <= 15)
+				else if (gamec.playerChance && !gamec.numberingDone && !gamec.breakshot && !gamec.groupAsigned && int.Parse(gameObject.name) >= 9 && int.Parse(gameObject.name) <= 15)
 				{
 					if (gamec.breakshot)
 					{
@@ -171,7 +168,7 @@ public class ball_fixposscript : UnityEngine.MonoBehaviour
 							gamec.AcheivementDispaly(5);
 						}
 					}
-					gamec.nonBreakBallPotted = System.Int32.Parse((gameObject as UnityEngine.Object).name);
+					gamec.nonBreakBallPotted = int.Parse(gameObject.name);
 				}
 				// Potting an AI-group ball always adds an AI point; it earns the AI another turn
 				// only on its own shot without a foul.
@@ -248,7 +245,7 @@ public class ball_fixposscript : UnityEngine.MonoBehaviour
 						gamec.playerwin = true;
 						gamec.aiwin = false;
 					}
-					if (gamec.allballs[15].rigidbody.constraints == UnityEngine.RigidbodyConstraints.FreezeAll)
+					if (gamec.allballs[15].rigidbody.constraints == RigidbodyConstraints.FreezeAll)
 					{
 						gamec.playerwin = true;
 						gamec.aiwin = false;
@@ -274,16 +271,16 @@ public class ball_fixposscript : UnityEngine.MonoBehaviour
 					}
 				}
 				// Volume comes from the saved "gameSound" setting.
-				UnityEngine.AudioSource.PlayClipAtPoint(ballinHoleClip, userCamera.position, UnityEngine.PlayerPrefs.GetFloat("gameSound"));
+				AudioSource.PlayClipAtPoint(ballinHoleClip, userCamera.position, PlayerPrefs.GetFloat("gameSound"));
 				// ReplaceBall is called while the ball is still placed at the pocket and visible;
 				// the ball is then hidden, moved to y = -100 and frozen so it leaves play.
-				gamec.ReplaceBall(gameObject, transform.rotation, ((UnityEngine.Component)this).renderer.material.mainTexture, collision.collider.transform);
+				gamec.ReplaceBall(gameObject, transform.rotation, renderer.material.mainTexture, collision.collider.transform);
 				shadowPlane.active = false;
 				gameObject.active = false;
-				transform.position = new UnityEngine.Vector3(transform.position.x, -100, transform.position.z);
-				rigidbody.velocity = UnityEngine.Vector3.zero;
-				rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezeAll;
-				rigidbody.velocity = UnityEngine.Vector3.zero;
+				transform.position = new Vector3(transform.position.x, -100, transform.position.z);
+				rigidbody.velocity = Vector3.zero;
+				rigidbody.constraints = RigidbodyConstraints.FreezeAll;
+				rigidbody.velocity = Vector3.zero;
 				rigidbody.useGravity = false;
 				rigidbody.isKinematic = true;
 			}
@@ -308,23 +305,23 @@ public class ball_fixposscript : UnityEngine.MonoBehaviour
 				{
 					gamec.playerwin = true;
 					gamec.aiwin = false;
-					((UnityEngine.Component)this).renderer.enabled = false;
+					renderer.enabled = false;
 				}
 				if (gamec.playerpoints == 7 && !ball8.active && gamec.playerChance)
 				{
 					gamec.aiwin = true;
 					gamec.playerwin = false;
-					((UnityEngine.Component)this).renderer.enabled = false;
+					renderer.enabled = false;
 				}
-				UnityEngine.AudioSource.PlayClipAtPoint(ballinHoleClip, userCamera.position, UnityEngine.PlayerPrefs.GetFloat("gameSound"));
-				gamec.ReplaceBall(gameObject, transform.rotation, ((UnityEngine.Component)this).renderer.material.mainTexture, collision.collider.transform);
+				AudioSource.PlayClipAtPoint(ballinHoleClip, userCamera.position, PlayerPrefs.GetFloat("gameSound"));
+				gamec.ReplaceBall(gameObject, transform.rotation, renderer.material.mainTexture, collision.collider.transform);
 				shadowPlane.active = false;
 				// The cue ball stays active but is parked at (100,100,100) and frozen;
 				// nonBreakBallPotted is cleared so the scratch assigns no group.
-				transform.position = new UnityEngine.Vector3(100, 100, 100);
+				transform.position = new Vector3(100, 100, 100);
 				gameObject.collider.material.bounciness = 1;
-				rigidbody.velocity = UnityEngine.Vector3.zero;
-				rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezeAll;
+				rigidbody.velocity = Vector3.zero;
+				rigidbody.constraints = RigidbodyConstraints.FreezeAll;
 				rigidbody.useGravity = false;
 				rigidbody.isKinematic = true;
 				gamec.nonBreakBallPotted = 0;

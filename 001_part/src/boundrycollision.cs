@@ -1,29 +1,28 @@
 using System;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
+using UnityEngine;
 
 /// <summary>
 /// Collision handling for one ball: sounds, camera switch, foul detection on the first cue-ball
 /// contact, break tracking and AI shot steering.
 /// </summary>
 [Serializable]
-public class boundrycollision : UnityEngine.MonoBehaviour
+public class boundrycollision : MonoBehaviour
 {
 	public GameControl gamecontrol;
 
-	public UnityEngine.AudioClip ballCollisionClip;
+	public AudioClip ballCollisionClip;
 
-	public UnityEngine.AudioClip boundryCollisionClip;
+	public AudioClip boundryCollisionClip;
 
-	public UnityEngine.AudioSource audioS;
+	public AudioSource audioS;
 
-	public UnityEngine.Camera mainCam;
+	public Camera mainCam;
 
-	public UnityEngine.Camera topCam;
+	public Camera topCam;
 
 	public AI aiScript;
 
-	public UnityEngine.SphereCollider myCollider;
+	public SphereCollider myCollider;
 
 	private int difficulty;
 
@@ -31,40 +30,40 @@ public class boundrycollision : UnityEngine.MonoBehaviour
 	{
 		// "Difficult" is read once at start; steering after a cushion needs 2 or more and
 		// object-ball steering needs 3 or more.
-		difficulty = UnityEngine.PlayerPrefs.GetInt("Difficult");
+		difficulty = PlayerPrefs.GetInt("Difficult");
 	}
 
-	public virtual void OnCollisionExit(UnityEngine.Collision other)
+	public virtual void OnCollisionExit(Collision other)
 	{
 		// On harder levels, when the AI's cue ball leaves a cushion it is aimed at a point 0.4
 		// behind the chosen ball on the line to the chosen hole, so the bank shot arrives as a
 		// direct cut.
 		if (gamecontrol.aiChance && aiScript.reflactionSelected && other.collider.tag == "board" && gameObject.tag == "Wball" && difficulty >= 2)
 		{
-			UnityEngine.Vector3 targetVec = default(UnityEngine.Vector3);
+			Vector3 targetVec = Vector3.zero;
 			// The chosen ball must exist under "/otherballs/"; if it is inactive targetVec stays
 			// zero and the cue ball simply heads at its position.
-			UnityEngine.GameObject selectedBallFinder = UnityEngine.GameObject.Find(RuntimeServices.op_Addition("/otherballs/", aiScript.selectedObject) as string);
+			GameObject selectedBallFinder = GameObject.Find("/otherballs/" + aiScript.selectedObject);
 			if (selectedBallFinder.active)
 			{
 				targetVec = (aiScript.holeSelected.position - selectedBallFinder.transform.position).normalized;
 			}
-			UnityEngine.Vector3 reqPosition = selectedBallFinder.transform.position + -targetVec * 0.4f;
+			Vector3 reqPosition = selectedBallFinder.transform.position + -targetVec * 0.4f;
 			targetVec = (reqPosition - transform.position).normalized;
 			rigidbody.velocity = targetVec * aiScript.speedToGo;
 			aiScript.reflactionSelected = false;
 		}
 	}
 
-	public virtual void OnCollisionEnter(UnityEngine.Collision other)
+	public virtual void OnCollisionEnter(Collision other)
 	{
 		// At the top level, the AI's chosen ball is sent straight at the chosen hole when the cue
 		// ball strikes it. Hitting any other ball cancels the plan.
 		if (aiScript.holeSelected != null && gamecontrol.aiChance && gameObject.tag != "Wball" && other.collider.tag == "Wball" && !aiScript.reflactionSelected && aiScript.speedToGo != 0 && !rigidbody.isKinematic && difficulty >= 3)
 		{
-			if ((gameObject as UnityEngine.Object).name == aiScript.selectedObject)
+			if (gameObject.name == aiScript.selectedObject)
 			{
-				UnityEngine.Vector3 holeDirection = (aiScript.holeSelected.position - transform.position).normalized;
+				Vector3 holeDirection = (aiScript.holeSelected.position - transform.position).normalized;
 				rigidbody.velocity = holeDirection * aiScript.speedToGo;
 				// Clearing speed and hole makes the steering run only once per shot.
 				aiScript.speedToGo = 0;
@@ -82,14 +81,14 @@ public class boundrycollision : UnityEngine.MonoBehaviour
 				gamecontrol.anyBallTouched = true;
 			}
 		}
-		if (gameObject.tag == "Wball" && ((UnityEngine.Behaviour)mainCam).enabled && (other.collider.gameObject as UnityEngine.Object).name != "base")
+		if (gameObject.tag == "Wball" && mainCam.enabled && other.collider.gameObject.name != "base")
 		{
 			// A moving cue ball hitting anything but the base switches from the main to the top
 			// camera to follow the shot.
 			if (!(rigidbody.velocity.magnitude <= 0.1f))
 			{
-				((UnityEngine.Behaviour)mainCam).enabled = false;
-				((UnityEngine.Behaviour)topCam).enabled = true;
+				mainCam.enabled = false;
+				topCam.enabled = true;
 			}
 		}
 		if (other.collider.gameObject.tag == "ball" || other.collider.gameObject.tag == "AIBall" || other.collider.gameObject.tag == "Wball")
@@ -98,15 +97,15 @@ public class boundrycollision : UnityEngine.MonoBehaviour
 			// Volume scales with speed: at speed 5 and gameSound 1 it is 5*4/100 = 0.2.
 			if (!(rigidbody.velocity.magnitude <= other.collider.gameObject.rigidbody.velocity.magnitude))
 			{
-				audioS.volume = rigidbody.velocity.magnitude * 4 / 100 * UnityEngine.PlayerPrefs.GetFloat("gameSound");
+				audioS.volume = rigidbody.velocity.magnitude * 4 / 100 * PlayerPrefs.GetFloat("gameSound");
 				audioS.Play();
 			}
 		}
-		if ((other.collider.gameObject as UnityEngine.Object).name == "Snooker_table")
+		if (other.collider.gameObject.name == "Snooker_table")
 		{
 			if (!rigidbody.isKinematic)
 			{
-				rigidbody.velocity = new UnityEngine.Vector3(rigidbody.velocity.x, -3, rigidbody.velocity.z);
+				rigidbody.velocity = new Vector3(rigidbody.velocity.x, -3, rigidbody.velocity.z);
 			}
 		}
 		// Below y = -0.66 the collider shrinks to 0.3 so the ball can drop into a pocket; above
@@ -127,11 +126,11 @@ public class boundrycollision : UnityEngine.MonoBehaviour
 				{
 					// HsBreak is indexed by ball number minus one, so ball "1" writes slot 0; it
 					// marks which balls reached a cushion on the break.
-					gamecontrol.HsBreak[System.Int32.Parse((gameObject as UnityEngine.Object).name) - 1] = 1;
+					gamecontrol.HsBreak[int.Parse(gameObject.name) - 1] = 1;
 				}
 			}
 		}
-		if (gameObject.tag == "Wball" && other.collider.tag != "board" && (other.collider.gameObject as UnityEngine.Object).name != "base")
+		if (gameObject.tag == "Wball" && other.collider.tag != "board" && other.collider.gameObject.name != "base")
 		{
 			if (gamecontrol.groupAsigned)
 			{

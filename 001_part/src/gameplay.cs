@@ -1,102 +1,102 @@
 using System;
-using UnityScript.Lang;
+using UnityEngine;
 
 /// <summary>
 /// Handles cue-ball placement by touch, the camera around the cue ball, and resetting the stick
 /// once all balls stop.
 /// </summary>
 [Serializable]
-public class gameplay : UnityEngine.MonoBehaviour
+public class gameplay : MonoBehaviour
 {
-	public UnityEngine.GameObject stick;
+	public GameObject stick;
 
-	public UnityEngine.GameObject test;
+	public GameObject test;
 
-	public UnityEngine.GameObject clone;
+	public GameObject clone;
 
-	public UnityEngine.GameObject maincamera;
+	public GameObject maincamera;
 
-	public UnityEngine.GameObject whiteball;
+	public GameObject whiteball;
 
-	public UnityEngine.GameObject[] allballs;
+	public GameObject[] allballs;
 
-	public UnityEngine.Transform[] boundry;
+	public Transform[] boundry;
 
-	public UnityEngine.GameObject topCamera;
+	public GameObject topCamera;
 
-	public UnityEngine.Transform table;
+	public Transform table;
 
 	public UserControl userControl;
 
 	public ball_fixposscript fixedheight;
 
-	public System.Single distance;
+	public float distance;
 
-	public System.Single camFwdspeed;
+	public float camFwdspeed;
 
-	private UnityEngine.Vector3 start_Ball_startpos = new UnityEngine.Vector3(-3, -0.4905274f, -13);
+	private Vector3 start_Ball_startpos = new Vector3(-3, -0.4905274f, -13);
 
-	private UnityEngine.Vector3 start_Camera_rotation = new UnityEngine.Vector3(20, 0, 0);
+	private Vector3 start_Camera_rotation = new Vector3(20, 0, 0);
 
-	private UnityEngine.Vector3 start_Camera_position = new UnityEngine.Vector3(-3, 11, -45);
+	private Vector3 start_Camera_position = new Vector3(-3, 11, -45);
 
-	private UnityEngine.Vector3[] screenpos = new UnityEngine.Vector3[6];
+	private Vector3[] screenpos = new Vector3[6];
 
-	private UnityEngine.Vector3 initial_dir;
+	private Vector3 initial_dir;
 
-	private UnityEngine.Vector3 initial_pos;
+	private Vector3 initial_pos;
 
-	public UnityEngine.Vector3 angular_velocity;
+	public Vector3 angular_velocity;
 
-	private UnityEngine.Vector3 rad_vector;
+	private Vector3 rad_vector;
 
-	private UnityEngine.Vector3 contact_point;
+	private Vector3 contact_point;
 
-	private UnityEngine.Vector3 cam_foulpos;
+	private Vector3 cam_foulpos;
 
-	private System.Single ball_Plusx_limit = 4f;
+	private float ball_Plusx_limit = 4f;
 
-	private System.Single ball_Minusx_limit = -10.5f;
+	private float ball_Minusx_limit = -10.5f;
 
-	private System.Single ball_Plusz_limit = -10.23f;
+	private float ball_Plusz_limit = -10.23f;
 
-	private System.Single ball_Minusz_limit = -16.8f;
+	private float ball_Minusz_limit = -16.8f;
 
-	public System.Boolean startflag;
+	public bool startflag;
 
-	public System.Boolean foulflag;
+	public bool foulflag;
 
-	public System.Boolean ballplacement;
+	public bool ballplacement;
 
-	private System.Boolean ballinhand;
+	private bool ballinhand;
 
-	public System.Boolean setCameraflag;
+	public bool setCameraflag;
 
-	private System.Boolean moveCameraback;
+	private bool moveCameraback;
 
-	private System.Boolean moveCamerafwd;
+	private bool moveCamerafwd;
 
-	public System.Boolean ballhitflag;
+	public bool ballhitflag;
 
-	public System.Boolean stopped;
+	public bool stopped;
 
-	public UnityEngine.PhysicMaterial ball_Material;
+	public PhysicMaterial ball_Material;
 
-	public System.Boolean playerFirstShot;
+	public bool playerFirstShot;
 
 	public SenderReceiver senderreceiver;
 
-	public System.Boolean firstTime;
+	public bool firstTime;
 
-	public System.Int32 network;
+	public int network;
 
-	public System.Boolean positionfixed;
+	public bool positionfixed;
 
-	private System.Boolean done;
+	private bool done;
 
 	public virtual void Awake()
 	{
-		network = UnityEngine.PlayerPrefs.GetInt("Network");
+		network = PlayerPrefs.GetInt("Network");
 		// firstTime starts false, so this setup always runs: ball in hand, frame rate 30, stick
 		// hidden and cue ball kinematic until placed.
 		if (!firstTime)
@@ -104,36 +104,36 @@ public class gameplay : UnityEngine.MonoBehaviour
 			firstTime = false;
 			ballplacement = true;
 			startflag = true;
-			UnityEngine.Application.targetFrameRate = 30;
-			(UnityEngine.GameObject.Find("Stick_pivotcenter/User_stick/stick") as UnityEngine.GameObject).renderer.enabled = false;
+			Application.targetFrameRate = 30;
+			GameObject.Find("Stick_pivotcenter/User_stick/stick").renderer.enabled = false;
 			whiteball.rigidbody.useGravity = false;
 			whiteball.rigidbody.isKinematic = true;
-			whiteball.transform.rotation = UnityEngine.Quaternion.identity;
+			whiteball.transform.rotation = Quaternion.identity;
 		}
 	}
 
 	public virtual void Update()
 	{
-		UnityEngine.Vector3 new_pos = default(UnityEngine.Vector3);
+		Vector3 new_pos = default(Vector3);
 		if (ballplacement)
 		{
 			if (startflag)
 			{
-				if (UnityEngine.PlayerPrefs.GetInt("Network") == 0)
+				if (PlayerPrefs.GetInt("Network") == 0)
 				{
 					whiteball.transform.position = start_Ball_startpos;
 				}
 				// The camera sits 12 units back along the start rotation from the cue ball,
 				// looking down at 20 degrees.
-				maincamera.transform.position = UnityEngine.Quaternion.Euler(start_Camera_rotation.x, start_Camera_rotation.y, 0) * new UnityEngine.Vector3(0, 0, -12) + whiteball.transform.position;
+				maincamera.transform.position = Quaternion.Euler(start_Camera_rotation.x, start_Camera_rotation.y, 0) * new Vector3(0, 0, -12) + whiteball.transform.position;
 				maincamera.transform.eulerAngles = start_Camera_rotation;
 				startflag = false;
 			}
-			if (UnityEngine.Input.GetMouseButtonDown(0))
+			if (Input.GetMouseButtonDown(0))
 			{
 				ballinhand = true;
 			}
-			else if (UnityEngine.Input.GetMouseButton(0) && ballinhand && !setCameraflag && network == 0)
+			else if (Input.GetMouseButton(0) && ballinhand && !setCameraflag && network == 0)
 			{
 				BallInHand();
 			}
@@ -141,8 +141,8 @@ public class gameplay : UnityEngine.MonoBehaviour
 			{
 				// Physics and the stick come back only after the camera has reached its spot
 				// behind the ball, moving 0.5 per frame.
-				new_pos = UnityEngine.Quaternion.Euler(start_Camera_rotation.x, start_Camera_rotation.y, 0) * new UnityEngine.Vector3(0, 0, -distance) + whiteball.transform.position;
-				maincamera.transform.position = UnityEngine.Vector3.MoveTowards(maincamera.transform.position, new_pos, 0.5f);
+				new_pos = Quaternion.Euler(start_Camera_rotation.x, start_Camera_rotation.y, 0) * new Vector3(0, 0, -distance) + whiteball.transform.position;
+				maincamera.transform.position = Vector3.MoveTowards(maincamera.transform.position, new_pos, 0.5f);
 				if (maincamera.transform.position == new_pos)
 				{
 					setCameraflag = false;
@@ -190,19 +190,19 @@ public class gameplay : UnityEngine.MonoBehaviour
 					stopped = false;
 					// The stick is put 0.6 behind the cue ball along the flattened camera view,
 					// and the camera is tilted at least 5 degrees above the stick.
-					UnityEngine.Vector3 temp = maincamera.transform.TransformDirection(UnityEngine.Vector3.forward);
+					Vector3 temp = maincamera.transform.TransformDirection(Vector3.forward);
 					temp.y = 0;
-					stick.transform.rotation = UnityEngine.Quaternion.Euler(0, maincamera.transform.eulerAngles.y, 0);
-					stick.transform.position = new UnityEngine.Vector3(whiteball.transform.position.x, whiteball.transform.position.y, whiteball.transform.position.z) - 0.6f * temp.normalized;
+					stick.transform.rotation = Quaternion.Euler(0, maincamera.transform.eulerAngles.y, 0);
+					stick.transform.position = new Vector3(whiteball.transform.position.x, whiteball.transform.position.y, whiteball.transform.position.z) - 0.6f * temp.normalized;
 					userControl.controlflag = true;
 					userControl.stickShiftdistance = 0;
 					if (!(maincamera.transform.eulerAngles.x >= stick.transform.eulerAngles.x + 5))
 					{
-						maincamera.transform.rotation = UnityEngine.Quaternion.Euler(stick.transform.eulerAngles.x + 5, maincamera.transform.eulerAngles.y, 0);
+						maincamera.transform.rotation = Quaternion.Euler(stick.transform.eulerAngles.x + 5, maincamera.transform.eulerAngles.y, 0);
 						maincamera.transform.position = whiteball.transform.position - 0.6f * stick.transform.forward;
 					}
 					// Online games send the new stick and camera state to the other side.
-					if (UnityEngine.PlayerPrefs.GetInt("Network") != 0)
+					if (PlayerPrefs.GetInt("Network") != 0)
 					{
 						senderreceiver.SendTransform();
 					}
@@ -215,12 +215,12 @@ public class gameplay : UnityEngine.MonoBehaviour
 	{
 		// Target is the point distance units from the cue ball on the line to the camera; the view
 		// turns 0.01 and moves camFwdspeed per frame.
-		UnityEngine.Vector3 setter = whiteball.transform.position - distance * (whiteball.transform.position - maincamera.transform.position).normalized;
-		UnityEngine.Vector3 new_dir = (whiteball.transform.position - maincamera.transform.position).normalized;
+		Vector3 setter = whiteball.transform.position - distance * (whiteball.transform.position - maincamera.transform.position).normalized;
+		Vector3 new_dir = (whiteball.transform.position - maincamera.transform.position).normalized;
 		if (moveCamerafwd)
 		{
-			maincamera.transform.forward = UnityEngine.Vector3.MoveTowards(maincamera.transform.forward, new_dir, 0.01f);
-			maincamera.transform.position = UnityEngine.Vector3.MoveTowards(maincamera.transform.position, setter, camFwdspeed);
+			maincamera.transform.forward = Vector3.MoveTowards(maincamera.transform.forward, new_dir, 0.01f);
+			maincamera.transform.position = Vector3.MoveTowards(maincamera.transform.position, setter, camFwdspeed);
 			// Exact vector equality is needed to finish; MoveTowards lands on the target exactly,
 			// so the move does end.
 			if (maincamera.transform.position == setter && maincamera.transform.forward == new_dir)
@@ -230,8 +230,8 @@ public class gameplay : UnityEngine.MonoBehaviour
 		}
 		else if (moveCameraback)
 		{
-			maincamera.transform.forward = UnityEngine.Vector3.MoveTowards(maincamera.transform.forward, (whiteball.transform.position - maincamera.transform.position).normalized, 0.01f);
-			maincamera.transform.position = UnityEngine.Vector3.MoveTowards(maincamera.transform.position, setter, camFwdspeed);
+			maincamera.transform.forward = Vector3.MoveTowards(maincamera.transform.forward, (whiteball.transform.position - maincamera.transform.position).normalized, 0.01f);
+			maincamera.transform.position = Vector3.MoveTowards(maincamera.transform.position, setter, camFwdspeed);
 			if (maincamera.transform.position == setter && maincamera.transform.forward == new_dir)
 			{
 				moveCameraback = false;
@@ -242,28 +242,26 @@ public class gameplay : UnityEngine.MonoBehaviour
 	public virtual void stickpos()
 	{
 		stick.transform.position = whiteball.transform.position - 0.6f * stick.transform.forward;
-		if (UnityEngine.PlayerPrefs.GetInt("Network") == 0)
+		if (PlayerPrefs.GetInt("Network") == 0)
 		{
 			fixedheight.enabled = true;
 		}
-		(UnityEngine.GameObject.Find("/Stick_pivotcenter/User_stick").GetComponent(typeof(UserControl)) as UserControl).enabled = true;
+		(GameObject.Find("/Stick_pivotcenter/User_stick").GetComponent(typeof(UserControl)) as UserControl).enabled = true;
 		stick.active = true;
 	}
 
-	public virtual System.Boolean moveCamera()
+	public virtual bool moveCamera()
 	{
 		return false;
 	}
 
-	public virtual System.Boolean Check()
+	public virtual bool Check()
 	{
 		// stopped is true only when every ball moves at 0.1 or slower; one faster ball stops the
 		// scan. An empty array leaves stopped unchanged.
-		UnityEngine.GameObject[] Tempstop = allballs;
-		for (int i = 0; i < Tempstop.Length; i++)
+		foreach (GameObject ball in allballs)
 		{
-			UnityEngine.GameObject Temps = Tempstop[i];
-			if (!(Temps.rigidbody.velocity.magnitude <= 0.1f))
+			if (!(ball.rigidbody.velocity.magnitude <= 0.1f))
 			{
 				stopped = false;
 				break;
@@ -278,10 +276,10 @@ public class gameplay : UnityEngine.MonoBehaviour
 
 	public virtual void BallInHand()
 	{
-		if (!((UnityEngine.Behaviour)topCamera.camera).enabled)
+		if (!topCamera.camera.enabled)
 		{
-			((UnityEngine.Behaviour)topCamera.camera).enabled = true;
-			((UnityEngine.Behaviour)maincamera.camera).enabled = false;
+			topCamera.camera.enabled = true;
+			maincamera.camera.enabled = false;
 		}
 		whiteball.rigidbody.isKinematic = true;
 		// The cue ball is held within x -10.98 to 5.15 and z -16.71 to -10.58, a patch behind the
@@ -290,61 +288,55 @@ public class gameplay : UnityEngine.MonoBehaviour
 		float x2 = 5.145918f;
 		float z = -16.70947f;
 		float z2 = -10.58064f;
-		System.Single deltaX = default(System.Single);
-		System.Single deltaY = default(System.Single);
-		System.Single deltaScale = default(System.Single);
-		System.Int32 touchCount;
+		float deltaX = 0;
+		float deltaY = 0;
+		float deltaScale = 0;
 		// Touch deltas are rotated into table axes for the top camera: screen x moves the ball
 		// along z and screen y along x, each by 0.1 per pixel.
-		if (UnityEngine.Input.GetMouseButton(0))
+		if (Input.GetMouseButton(0))
 		{
-			touchCount = 1;
-			if (UnityEngine.Input.touchCount == touchCount)
+			if (Input.touchCount == 1)
 			{
-				deltaX = UnityEngine.Input.GetTouch(0).deltaPosition.x;
-				deltaY = UnityEngine.Input.GetTouch(0).deltaPosition.y;
+				deltaX = Input.GetTouch(0).deltaPosition.x;
+				deltaY = Input.GetTouch(0).deltaPosition.y;
 				deltaScale = 0.1f;
 			}
 			if (!(deltaX >= 0) && !(deltaY >= 0))
 			{
-				whiteball.transform.Translate(-deltaScale * UnityEngine.Mathf.Abs(deltaY), 0, deltaScale * UnityEngine.Mathf.Abs(deltaX), UnityEngine.Space.World);
+				whiteball.transform.Translate(-deltaScale * Mathf.Abs(deltaY), 0, deltaScale * Mathf.Abs(deltaX), Space.World);
 			}
 			else if (!(deltaX <= 0) && !(deltaY <= 0))
 			{
-				whiteball.transform.Translate(deltaScale * UnityEngine.Mathf.Abs(deltaY), 0, -deltaScale * UnityEngine.Mathf.Abs(deltaX), UnityEngine.Space.World);
+				whiteball.transform.Translate(deltaScale * Mathf.Abs(deltaY), 0, -deltaScale * Mathf.Abs(deltaX), Space.World);
 			}
 			else if (!(deltaX <= 0) && !(deltaY >= 0))
 			{
-				whiteball.transform.Translate(-deltaScale * UnityEngine.Mathf.Abs(deltaY), 0, -deltaScale * UnityEngine.Mathf.Abs(deltaX), UnityEngine.Space.World);
+				whiteball.transform.Translate(-deltaScale * Mathf.Abs(deltaY), 0, -deltaScale * Mathf.Abs(deltaX), Space.World);
 			}
 			else if (!(deltaX >= 0) && !(deltaY <= 0))
 			{
-				whiteball.transform.Translate(deltaScale * UnityEngine.Mathf.Abs(deltaY), 0, deltaScale * UnityEngine.Mathf.Abs(deltaX), UnityEngine.Space.World);
+				whiteball.transform.Translate(deltaScale * Mathf.Abs(deltaY), 0, deltaScale * Mathf.Abs(deltaX), Space.World);
 			}
 		}
 		if (!(whiteball.transform.position.x > x))
 		{
-			UnityEngine.Vector3 new_pos1 = new UnityEngine.Vector3(x, whiteball.transform.position.y, whiteball.transform.position.z);
-			whiteball.transform.position = new_pos1;
+			whiteball.transform.position = new Vector3(x, whiteball.transform.position.y, whiteball.transform.position.z);
 		}
 		if (!(whiteball.transform.position.x < x2))
 		{
-			UnityEngine.Vector3 new_pos2 = new UnityEngine.Vector3(x2, whiteball.transform.position.y, whiteball.transform.position.z);
-			whiteball.transform.position = new_pos2;
+			whiteball.transform.position = new Vector3(x2, whiteball.transform.position.y, whiteball.transform.position.z);
 		}
 		if (!(whiteball.transform.position.z > z))
 		{
-			UnityEngine.Vector3 new_pos3 = new UnityEngine.Vector3(whiteball.transform.position.x, whiteball.transform.position.y, z);
-			whiteball.transform.position = new_pos3;
+			whiteball.transform.position = new Vector3(whiteball.transform.position.x, whiteball.transform.position.y, z);
 		}
 		if (!(whiteball.transform.position.z < z2))
 		{
-			UnityEngine.Vector3 new_pos4 = new UnityEngine.Vector3(whiteball.transform.position.x, whiteball.transform.position.y, z2);
-			whiteball.transform.position = new_pos4;
+			whiteball.transform.position = new Vector3(whiteball.transform.position.x, whiteball.transform.position.y, z2);
 		}
 	}
 
-	public virtual System.Boolean Confirm()
+	public virtual bool Confirm()
 	{
 		return positionfixed;
 	}
@@ -356,8 +348,8 @@ public class gameplay : UnityEngine.MonoBehaviour
 		if (network == 0 && ballplacement && Confirm() && !done)
 		{
 			setCameraflag = true;
-			((UnityEngine.Behaviour)topCamera.camera).enabled = false;
-			((UnityEngine.Behaviour)maincamera.camera).enabled = true;
+			topCamera.camera.enabled = false;
+			maincamera.camera.enabled = true;
 			whiteball.rigidbody.isKinematic = false;
 			done = true;
 		}

@@ -12,20 +12,6 @@ namespace UnityEngine.SocialPlatforms.GameCenter
 	public enum GameCenterPlatformScope { Default }
 }
 
-namespace Boo.Lang.Runtime
-{
-	public static class RuntimeServices
-	{
-		// The + of a dynamically typed script: numbers add, anything else joins as text.
-		public static object op_Addition(object a, object b)
-		{
-			if ((a is int || a is float || a is double) && (b is int || b is float || b is double))
-				return (a is int && b is int) ? (object)((int)a + (int)b) : System.Convert.ToDouble(a) + System.Convert.ToDouble(b);
-			return System.Convert.ToString(a, CultureInfo.InvariantCulture) + System.Convert.ToString(b, CultureInfo.InvariantCulture);
-		}
-	}
-}
-
 namespace UnityScript.Lang
 {
 	public static class UnityBuiltins
