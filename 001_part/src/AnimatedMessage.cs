@@ -13,9 +13,6 @@ public class AnimatedMessage : MonoBehaviour
 	float width=0;
 	float height=0;
 	public GameObject onRemoveLoad;
-	public AnimatedMessage()
-	{
-	}
 	[ExecuteInEditMode]
 	public virtual void Start ()
 	{

@@ -40,7 +40,4 @@ public class ReplacedBall2 : MonoBehaviour {
 		}
 	}
 	
-	public virtual void Main () {
-	}
-	
 }

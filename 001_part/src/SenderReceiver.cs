@@ -97,8 +97,6 @@ public class SenderReceiver : MonoBehaviour {
 	
 	// Update is called once per frame
 	public virtual void Update () {
-		bool keyPress;
-		keyPress = true;
 		// Only the side waiting for its turn reacts to a winner stored in "winner"; winnerLoadDone
 		// keeps the screen from being shown twice.
 		if((!(winnerLoadDone) && multiPlayerControl.otherPlayerChance && (PlayerPrefs.GetInt("winner") != 0))) {
@@ -144,7 +142,7 @@ public class SenderReceiver : MonoBehaviour {
 		// received shot has been applied.
 		if(!(multiPlayerControl.paused)) {
 			if(!(scratch)) {
-				if((usecontrol.enabled == keyPress) && sendStickData) {
+				if(usecontrol.enabled && sendStickData) {
 					this.SendStickTransform();
 				}
 				else if(!(usecontrol.enabled) && !(forceapplied)) {
@@ -271,15 +269,15 @@ public class SenderReceiver : MonoBehaviour {
 	}
 	
 	public virtual void ReceiveScratch () {
-		float transform;
+		float value;
 		Vector3 position;
-		transform = Bonjour.GetScratch(0, network);
+		value = Bonjour.GetScratch(0, network);
 		position = balls[15].transform.position;
-		position.x = transform;
+		position.x = value;
 		balls[15].transform.position = position;
-		transform = Bonjour.GetScratch(1, network);
+		value = Bonjour.GetScratch(1, network);
 		position = balls[15].transform.position;
-		position.z = transform;
+		position.z = value;
 		balls[15].transform.position = position;
 	}
 	
@@ -295,27 +293,27 @@ public class SenderReceiver : MonoBehaviour {
 	}
 	
 	public virtual void ReceiveStickTransform () {
-		float transform;
+		float value;
 		Vector3 vector;
-		transform = Bonjour.GetStickTransform(0, network);
+		value = Bonjour.GetStickTransform(0, network);
 		vector = otherPlayerStick.position;
-		vector.x = transform;
+		vector.x = value;
 		otherPlayerStick.position = vector;
-		transform = Bonjour.GetStickTransform(1, network);
+		value = Bonjour.GetStickTransform(1, network);
 		vector = otherPlayerStick.position;
-		vector.y = transform;
+		vector.y = value;
 		otherPlayerStick.position = vector;
-		transform = Bonjour.GetStickTransform(2, network);
+		value = Bonjour.GetStickTransform(2, network);
 		vector = otherPlayerStick.position;
-		vector.z = transform;
+		vector.z = value;
 		otherPlayerStick.position = vector;
-		transform = Bonjour.GetStickTransform(3, network);
+		value = Bonjour.GetStickTransform(3, network);
 		vector = otherPlayerStick.eulerAngles;
-		vector.x = transform;
+		vector.x = value;
 		otherPlayerStick.eulerAngles = vector;
-		transform = Bonjour.GetStickTransform(4, network);
+		value = Bonjour.GetStickTransform(4, network);
 		vector = otherPlayerStick.eulerAngles;
-		vector.y = transform;
+		vector.y = value;
 		otherPlayerStick.eulerAngles = vector;
 	}
 	
@@ -437,19 +435,19 @@ public class SenderReceiver : MonoBehaviour {
 				}
 			}
 			for(int i = 0; (i < 16); i++) {
-				float transform;
+				float value;
 				Vector3 position;
-				transform = PlayerPrefs.GetFloat((i + "ballposx"));
+				value = PlayerPrefs.GetFloat((i + "ballposx"));
 				position = balls[i].transform.position;
-				position.x = transform;
+				position.x = value;
 				balls[i].transform.position = position;
-				transform = PlayerPrefs.GetFloat((i + "ballposy"));
+				value = PlayerPrefs.GetFloat((i + "ballposy"));
 				position = balls[i].transform.position;
-				position.y = transform;
+				position.y = value;
 				balls[i].transform.position = position;
-				transform = PlayerPrefs.GetFloat((i + "ballposz"));
+				value = PlayerPrefs.GetFloat((i + "ballposz"));
 				position = balls[i].transform.position;
-				position.z = transform;
+				position.z = value;
 				balls[i].transform.position = position;
 				// Balls at or below y -0.6 are treated as potted.
 				if((balls[i].transform.position.y > -0.6f)) {
@@ -626,22 +624,19 @@ public class SenderReceiver : MonoBehaviour {
 		for(int i = 0; (i <= 15); i++) {
 			// Velocities are only overwritten once this side has applied the received shot.
 			if(((balls[i].rigidbody) && !(balls[i].rigidbody.isKinematic) && forceapplied)) {
-				float velocity;
+				float velocityX;
 				float velocityZ;
 				Vector3 ballVelocity;
-				velocity = Bonjour.ReceiveAllBallVelocity(i, 0, network);
+				velocityX = Bonjour.ReceiveAllBallVelocity(i, 0, network);
 				velocityZ = Bonjour.ReceiveAllBallVelocity(i, 1, network);
 				ballVelocity = balls[i].rigidbody.velocity;
-				ballVelocity.x = velocity;
+				ballVelocity.x = velocityX;
 				balls[i].rigidbody.velocity = ballVelocity;
 				ballVelocity = balls[i].rigidbody.velocity;
 				ballVelocity.z = velocityZ;
 				balls[i].rigidbody.velocity = ballVelocity;
 			}
 		}
-	}
-	
-	public virtual void Main () {
 	}
 	
 }

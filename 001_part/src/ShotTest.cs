@@ -20,7 +20,4 @@ public class ShotTest : MonoBehaviour {
 		allballs[15].transform.Translate(0, 0, (speed * Time.deltaTime));
 	}
 	
-	public virtual void Main () {
-	}
-	
 }

@@ -8,9 +8,6 @@ public class SinglePlayerGUI : MonoBehaviour {
 	private float heightfactor;
 	private float widthfactor;
 	
-	public SinglePlayerGUI() {
-	}
-	
 	public virtual void Start () {
 		// Scale factors from a 1024 by 768 layout to the current screen.
 		widthfactor = (((float)Screen.width) / 1024);
@@ -30,10 +27,7 @@ public class SinglePlayerGUI : MonoBehaviour {
 	public virtual Rect GetRelativeRect (Rect rect) {
 		// rect.y is measured up from the bottom of the screen, so it is flipped into top-down GUI
 		// space.
-		return (new Rect((rect.x * widthfactor), (((float)Screen.height) - (rect.y * heightfactor)), (rect.width * widthfactor), (rect.height * heightfactor)));
-	}
-	
-	public virtual void Main () {
+		return (new Rect((rect.x * widthfactor), (Screen.height - (rect.y * heightfactor)), (rect.width * widthfactor), (rect.height * heightfactor)));
 	}
 	
 }

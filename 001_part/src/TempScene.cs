@@ -10,9 +10,6 @@ public class TempScene : MonoBehaviour {
 	public Texture loadImage;
 	private float startTime;
 	
-	public TempScene() {
-	}
-	
 	public virtual void Start () {
 		startTime = Time.time;
 	}
@@ -21,9 +18,6 @@ public class TempScene : MonoBehaviour {
 		if(((Time.time - startTime) >= 0.2f)) {
 			Application.LoadLevel(PlayerPrefs.GetInt("LevelToLoad"));
 		}
-	}
-	
-	public virtual void Main () {
 	}
 	
 }

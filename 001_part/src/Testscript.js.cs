@@ -44,10 +44,6 @@ public class Testscript : MonoBehaviour
         }
     }
 
-    public virtual void Main()
-    {
-    }
-
     public Testscript()
     {
         car1Speed = 100;

@@ -336,8 +336,4 @@ public class ball_fixposscript : MonoBehaviour
 	public virtual void OnResume()
 	{
 	}
-
-	public virtual void Main()
-	{
-	}
 }

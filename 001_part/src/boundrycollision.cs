@@ -174,8 +174,4 @@ public class boundrycollision : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -354,8 +354,4 @@ public class gameplay : MonoBehaviour
 			done = true;
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

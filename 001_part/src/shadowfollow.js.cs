@@ -25,10 +25,6 @@ public class shadowfollow : MonoBehaviour
         GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), bgTexture[index], ScaleMode.StretchToFill, true, 10f);
     }
 
-    public virtual void Main()
-    {
-    }
-
     public shadowfollow()
     {
         index = 0;
