@@ -123,20 +123,20 @@ public class LevelManager : MonoBehaviour
 	{	
 		string fullStage = PlayerPrefs.GetString ("Selected_Stage_Level");
 		string[] x = fullStage.Split('_');
-		int level1 = int.Parse(x[0]);	
+		int stage = int.Parse(x[0]);	
 		
 		// The last level of a stage moves the saved key to level 1 of the next stage, for example
 		// "2_5" becomes "3_1"; otherwise "2_3" becomes "2_4". The nextLevel argument is
 		// overwritten.
 		if(_level[m_currentLevel]._isLastLevel)
 		{
-			level1++;
-			PlayerPrefs.SetString ("Selected_Stage_Level",level1.ToString ()+"_1");
+			stage++;
+			PlayerPrefs.SetString ("Selected_Stage_Level",stage.ToString ()+"_1");
 		}
 		else
 		{
 			nextLevel = int.Parse(x[1]);		
-			PlayerPrefs.SetString ("Selected_Stage_Level",level1.ToString ()+"_"+(nextLevel+1).ToString());
+			PlayerPrefs.SetString ("Selected_Stage_Level",stage.ToString ()+"_"+(nextLevel+1).ToString());
 		}
 		Debug.Log(_stage.ToString()+"_Level_"+(m_currentLevel+2).ToString()+"_Lock");
 	}
@@ -150,7 +150,7 @@ public class LevelManager : MonoBehaviour
 	{
 		string fullStage = PlayerPrefs.GetString ("Selected_Stage_Level");
 		string[] x = fullStage.Split('_');
-		int level1 = int.Parse(x[1]);
+		int level = int.Parse(x[1]);
 		
 		// Checked from most shots down: reaching the 1-star threshold gives one star, reaching the
 		// 2-star threshold gives two, anything fewer gives three, so the thresholds are expected
@@ -158,34 +158,32 @@ public class LevelManager : MonoBehaviour
 		if(FinishedInShots >= _level[m_currentLevel]._shotsFor1Star)
 		{
 			_getStars = 1;
-			PlayerPrefs.SetInt("Stage_"+_stage.ToString()+"Level_"+level1.ToString()+"_stars",1);
+			PlayerPrefs.SetInt("Stage_"+_stage.ToString()+"Level_"+level.ToString()+"_stars",1);
 		}
 		else if(FinishedInShots >= _level[m_currentLevel]._shotsFor2Star  && FinishedInShots < _level[m_currentLevel]._shotsFor1Star)
 		{
 			_getStars = 2;
-			PlayerPrefs.SetInt("Stage_"+_stage.ToString()+"Level_"+level1.ToString()+"_stars",2);
+			PlayerPrefs.SetInt("Stage_"+_stage.ToString()+"Level_"+level.ToString()+"_stars",2);
 		}
 		else if(FinishedInShots <= _level[m_currentLevel]._shotsFor3Star  || FinishedInShots < _level[m_currentLevel]._shotsFor2Star)
 		{
 			_getStars = 3;
-			PlayerPrefs.SetInt("Stage_"+_stage.ToString()+"Level_"+level1.ToString()+"_stars",3);
+			PlayerPrefs.SetInt("Stage_"+_stage.ToString()+"Level_"+level.ToString()+"_stars",3);
 		}
 		
-		string fullStage2 = PlayerPrefs.GetString ("Selected_Stage_Level");
-		string[] y = fullStage2.Split('_');
-		int level3 = _stage;
+		int stage = _stage;
 		
 		// Sets the unlock flag for the following level, or level 1 of the next stage after the
 		// last level.
 		if(_level[m_currentLevel]._isLastLevel)
 		{
-			level3++;
-			PlayerPrefs.SetInt(level3.ToString()+"_Level_1_Lock",1);
+			stage++;
+			PlayerPrefs.SetInt(stage.ToString()+"_Level_1_Lock",1);
 		}
 		else
 		{
-			int level2 = int.Parse(y[1])+1;
-			PlayerPrefs.SetInt(_stage.ToString()+"_Level_"+level2.ToString()+"_Lock",1);
+			int nextLevel = int.Parse(x[1])+1;
+			PlayerPrefs.SetInt(_stage.ToString()+"_Level_"+nextLevel.ToString()+"_Lock",1);
 		}
 		
 	}
