@@ -137,8 +137,8 @@ public class ArcadeGameHandler : MonoBehaviour {
 		else
 		{
 			// Only loads the foul screen if one is not already present, to avoid stacking it.
-			GameObject areaFoul = GameObject.Find("ArcadeFoul");
-			if(areaFoul == null)
+			GameObject arcadeFoul = GameObject.Find("ArcadeFoul");
+			if(arcadeFoul == null)
 			{
 				_screenManager.LoadScreen("ArcadeFoul");
 			}

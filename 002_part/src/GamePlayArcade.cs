@@ -253,8 +253,7 @@ public class GamePlayArcade : MonoBehaviour {
 		float minz = -16.70947f;
 		float maxz = -10.58064f;
 		if (Input.GetMouseButton(0) ) {
-			int tcount = 1;
-			if(Input.touchCount==tcount)
+			if(Input.touchCount==1)
 			{
 				MouseX = Input.GetTouch(0).deltaPosition.x;
             	MouseY = Input.GetTouch(0).deltaPosition.y;
