@@ -114,7 +114,7 @@ public class gameplay : MonoBehaviour
 
 	public virtual void Update()
 	{
-		Vector3 new_pos = default(Vector3);
+		Vector3 new_pos;
 		if (ballplacement)
 		{
 			if (startflag)
